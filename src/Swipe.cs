@@ -1,0 +1,13 @@
+using UnityEngine;
+
+/// <summary>
+/// None means no swipe was recognised.
+/// </summary>
+public enum Swipe
+{
+	None,
+	Up,
+	Down,
+	Left,
+	Right
+}
