@@ -430,6 +430,12 @@ public class MainMenu_Reworked : MonoBehaviour
         SceneManager.LoadScene(2);
     }
 
+    public void GoToSponsors()
+    {
+        ImageLoading.SetActive(true);
+        SceneManager.LoadScene(3);
+    }
+
     public void GoToAllOwnQuestions()
     {
         ImageLoading.SetActive(true);

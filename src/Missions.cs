@@ -75,8 +75,7 @@ static public class Missions {
         tempDict.Add(23, new MissionFile("Klara Påbudsmärken med minst 70% rätt", 9, 70, 100, 0));
         tempDict.Add(24, new MissionFile("Minst 65% rätt på förbudsmärken", 8, 65, 100, 1));
         tempDict.Add(25, new MissionFile("Avsluta regler och signaler med 70% rätt", 3, 70, 100, 0));
-        // The text says 65% but the threshold argument is 50.
-        tempDict.Add(26, new MissionFile("Klara Anvisningsmärken med minst 65% rätt", 7, 50, 100, 1));
+        tempDict.Add(26, new MissionFile("Klara Anvisningsmärken med minst 65% rätt", 7, 65, 100, 1));
 
 
 
