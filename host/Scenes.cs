@@ -74,7 +74,7 @@ public static class Scenes
 	{
 		Transform canvas = Obj("Canvas").transform;
 		GameObject gif = Obj("GifBackground", canvas);
-		gif.AddComponent<RawImage>().color = new Color(1, 1, 1, 0);
+		gif.AddComponent<RawImage>();
 		gif.AddComponent<AnimatedGifPlayer>();
 		gif.AddComponent<TestGifPlayer>();
 		Bg_Movie movie = Obj("Bg_Movie", canvas).AddComponent<Bg_Movie>();
