@@ -98,6 +98,7 @@ public class ScreenTests : Play
 		Assert.Equal(5, asked.Count);
 		Assert.Contains("text FScore: Antal rätt: 5/5 (100%)", screen);
 		Assert.DoesNotContain("Nytt rekord", screen);
+		Assert.False(PlayerPrefs.HasKey("Fordonet"));
 		Assert.Contains("button: Blandade frågor", Do("click Tillbaka"));
 
 		asked.Clear();
