@@ -99,13 +99,19 @@ public static class Host
 		}
 	}
 
+	/// <summary>The visible buttons labelled so, else those of that object name.</summary>
 	static List<Button> Buttons(string target)
 	{
-		List<Button> found = new List<Button>();
+		List<Button> labelled = new List<Button>(), named = new List<Button>();
 		foreach (Button b in Visible<Button>())
-			if (b.interactable && (b.name == target || Label(b) == target))
-				found.Add(b);
-		return found;
+			if (b.interactable)
+			{
+				if (Label(b) == target)
+					labelled.Add(b);
+				else if (b.name == target)
+					named.Add(b);
+			}
+		return labelled.Count > 0 ? labelled : named;
 	}
 
 	static T Find<T>(string name) where T : Component

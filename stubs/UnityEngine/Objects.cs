@@ -18,7 +18,6 @@ namespace UnityEngine
 		public static Object Instantiate(Object original) { return Engine.Instantiate(original); }
 		public static void Destroy(Object obj) { Engine.Destroy(obj); }
 		public static void DontDestroyOnLoad(Object target) { Engine.Keep(target); }
-		public override string ToString() { return name; }
 	}
 
 	public sealed class GameObject : Object
@@ -38,7 +37,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return (Transform)components[0]; } }
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy
 		{
@@ -149,8 +147,6 @@ namespace UnityEngine
 		public Transform parent { get { return parentTransform; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
-
-		public void SetParent(Transform parent) { SetParent(parent, true); }
 
 		public void SetParent(Transform parent, bool worldPositionStays)
 		{
