@@ -42,7 +42,8 @@ public static class Host
 				Find<InputField>(typed[0]).text = typed.Length > 1 ? typed[1] : string.Empty;
 				break;
 			case "toggle":
-				Find<Toggle>(rest).isOn = !Find<Toggle>(rest).isOn;
+				Toggle toggle = Find<Toggle>(rest);
+				toggle.isOn = !toggle.isOn;
 				break;
 			case "select":
 				string[] selected = rest.Split(' ');
