@@ -295,6 +295,8 @@ namespace UnityEngine
 			roots.Remove(go);
 			kept.Remove(go);
 			MarkDestroyed(go);
+			routines.RemoveAll(r => r.owner.destroyed);
+			calls.RemoveAll(c => c.owner.destroyed);
 		}
 
 		static void MarkDestroyed(GameObject go)
@@ -304,8 +306,6 @@ namespace UnityEngine
 				c.destroyed = true;
 			foreach (Transform child in go.transform.children)
 				MarkDestroyed(child.gameObject);
-			routines.RemoveAll(r => r.owner.destroyed);
-			calls.RemoveAll(c => c.owner.destroyed);
 		}
 
 		internal static void Keep(Object target)
