@@ -2,14 +2,13 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// The start of the game: plays the engine's part in a console. Optional argument: the scene to
-/// open once the main menu has started, as a button of the menu would.
+/// The start of the game: plays the engine's part in a console, always from the main menu.
 /// </summary>
 public static class Program
 {
-	public static int Main(string[] args)
+	public static int Main()
 	{
-		Console.WriteLine(Host.Start(args.Length > 0 ? int.Parse(args[0]) : 0));
+		Console.WriteLine(Host.Start());
 		string line;
 		while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
 		{
