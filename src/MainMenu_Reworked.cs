@@ -555,6 +555,7 @@ public class MainMenu_Reworked : MonoBehaviour
         int TempFirstStartDay = PlayerPrefs.GetInt("FirststartDay");
         int TempUsageScore = PlayerPrefs.GetInt("UsageScore");
         PlayerPrefs.DeleteAll();
+        StaticFunctions.LoadedNumberEachOfUserQuestions = false;
         PlayerPrefs.SetInt("FirststartDay", TempFirstStartDay);
         PlayerPrefs.SetInt("UsageScore", TempUsageScore);
         PlayerPrefs.SetInt("Sound", 1);

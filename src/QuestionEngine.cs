@@ -290,9 +290,9 @@ public class QuestionEngine : MonoBehaviour
                 UTQQuestion = PDQ.Question;
                 TUQQuestionImage = null;
                 if (StaticFunctions.FullVersion)
-                    UTQsize = PlayerPrefs.GetInt("endofSet", 4);
+                    UTQsize = StaticFunctions.UserQuestionsList.Count;
                 else
-                    UTQsize = PlayerPrefs.GetInt("endofSet", 4);
+                    UTQsize = StaticFunctions.UserQuestionsList.Count;
             }
         }
 
@@ -419,9 +419,12 @@ public class QuestionEngine : MonoBehaviour
                 if (LoadedQuestionToUse == -1) //Get a random quesiton.
                 {
                     System.Random rnd = new System.Random();
-                    // On the first load the question is picked from 0..2 only. Sign questions
-                    // below use 0..6.
-                    LoadedQuestionToUse = rnd.Next(0, 3);
+                    // On the first load the question is picked from 0..2 only, or from a shorter
+                    // own-question list. Sign questions below use 0..6.
+                    int FirstPool = 3;
+                    if (QuestionType >= 20 && QuestionType < 30)
+                        FirstPool = Math.Min(3, StaticFunctions.UserQuestionsList.Count);
+                    LoadedQuestionToUse = rnd.Next(0, FirstPool);
                     PrepareGameQuestions(QuestionType, LoadedQuestionToUse);
                 }
                 else //Load the last saved?

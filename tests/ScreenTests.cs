@@ -110,6 +110,37 @@ public class ScreenTests : Play
 		}
 		Assert.Equal(9, asked.Count);
 		Assert.Contains("text FCategory: Blandade frågor", screen);
+
+		// The mix asks 35 of all the questions, not always the first 35.
+		string index = PlayerPrefs.GetString("OwnQuestionIndex");
+		for (int i = 9; i < 40; i++)
+		{
+			PlayerPrefs.SetString("Question" + i, "2$Miljö " + i + "$0£Ja£Nej$PLACEHOLDERimg");
+			index += "£" + i + "$2";
+		}
+		PlayerPrefs.SetString("OwnQuestionIndex", index);
+		StaticFunctions.LoadedNumberEachOfUserQuestions = false;
+		Do("click Tillbaka");
+		Script<MainMenu_Reworked>().EgnaFrogorTestFrom_EgnaFrogor();
+		asked.Clear();
+		Do("click Blandade frågor");
+		for (int i = 0; i < 35; i++)
+		{
+			asked.Add(QuestionText());
+			screen = Do("click " + Right());
+		}
+		Assert.Equal(35, asked.Count);
+		Assert.Contains("Antal rätt: 35/35", screen);
+		Assert.Contains(asked, q => q.StartsWith("Miljö 3") && int.Parse(q.Substring(6)) >= 35);
+
+		// After a reset of all data no own questions are left to play.
+		Do("click Tillbaka");
+		Script<MainMenu_Reworked>().ResetApplication();
+		Do("wait 1");
+		menu = Script<MainMenu_Reworked>();
+		menu.EgnaFrogorTestFrom_EgnaFrogor();
+		menu.StartCarQuestions_UserQuestion();
+		Assert.Contains("För få egna frågor", Do("wait 1"));
 	}
 
 	[Fact]
