@@ -20,6 +20,7 @@ public class Bg_Movie : MonoBehaviour {
 	int uppdate = 5;
 	int updateInter = 3;
 	int Delay=50;
+	Sprite ShownSprite;
 	List<Dictionary<string,int>> EventL = new List<Dictionary<string,int>>(){
 		new Dictionary<string,int>(){{"imgStart",16702 },{"imgEnd",17432 }},
 		new Dictionary<string,int>(){{"imgStart",22817},{"imgEnd",23217}}
@@ -50,6 +51,11 @@ public class Bg_Movie : MonoBehaviour {
 				uppdate = updateInter;
 				Image B_Re_ang_photo = BGplay.GetComponent<Image> ();
 				B_Re_ang_photo.sprite = GetSprite (CurrentNum);
+				// Each frame's sprite is made for it alone, so the one it replaces is destroyed.
+				if (ShownSprite != null) {
+					Destroy (ShownSprite);
+				}
+				ShownSprite = B_Re_ang_photo.sprite;
 				if (CurrentNum < imgEnd) {
 					CurrentNum = CurrentNum + 5;
 				} else {

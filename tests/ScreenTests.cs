@@ -181,12 +181,14 @@ public class ScreenTests : Play
 		List<float> alphas = new List<float>();
 		List<Texture> clips = new List<Texture>();
 		List<string> frames = new List<string>();
+		List<Sprite> sprites = new List<Sprite>();
 		for (int i = 0; i < 1000; i++)
 		{
 			Engine.Frame();
 			alphas.Add(gif.color.a);
 			clips.Add(gif.texture);
 			frames.Add(movie.sprite.name);
+			sprites.Add(movie.sprite);
 		}
 		// Out, a new clip, in, and out again for the next.
 		Assert.Equal(new[] { 1f, 0.8f, 0.6f, 0.4f, 0.2f, 0f, 0.2f, 0.4f, 0.6f, 0.8f, 1f, 0.8f }, alphas.Where((a, i) => i == 0 || a != alphas[i - 1]).Take(12));
@@ -197,6 +199,9 @@ public class ScreenTests : Play
 		Assert.True(shown.Count > 100);
 		// Five frame numbers a step, and a new range from its first frame after the last.
 		Assert.All(shown.Skip(1).Zip(shown, (next, last) => next - last == 5 || next == 16702 || next == 22817), Assert.True);
+		// A frame's sprite is destroyed once the next is shown.
+		Assert.All(sprites.Distinct().SkipLast(1), s => Assert.False(s));
+		Assert.True(movie.sprite);
 
 		SceneManager.LoadScene(0);
 		Engine.Frame();

@@ -14,6 +14,9 @@ namespace UnityEngine
 
 		internal Object Copy() { return (Object)MemberwiseClone(); }
 
+		/// <summary>False for a destroyed object, as in the engine.</summary>
+		public static implicit operator bool(Object exists) { return exists != null && !exists.destroyed; }
+
 		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Instantiate(original); }
 		public static Object Instantiate(Object original) { return Engine.Instantiate(original); }
 		public static void Destroy(Object obj) { Engine.Destroy(obj); }
