@@ -399,7 +399,6 @@ public class MainMenu_Reworked : MonoBehaviour
         {
             StaticFunctions.AnimateBG = true;
             PlayerPrefs.SetInt("ABG", 1);
-            PlayMenuSound();
         }
         else
         {
@@ -919,6 +918,7 @@ public class MainMenu_Reworked : MonoBehaviour
         PlayerPrefs.SetInt("QuestionToUse", -1);
         PlayerPrefs.SetInt("endofSet", StaticFunctions.GetNumberOfQuestionInSet(8));
         PlayerPrefs.SetInt("Correct", 1);
+        PlayMenuSound();
         startGame();
     }
 
@@ -1213,12 +1213,21 @@ public class MainMenu_Reworked : MonoBehaviour
             List<Button> Buttons = ButtonGroups[ButtonGroup];
 
             // The main menu can gain one extra element: a rating button, a full-version offer
-            // panel, or a buy button, in that order of priority.
+            // panel, or a buy button, in that order of priority. The buttons are picked again
+            // each time the menu comes in, and going away fades out those that came in.
             if (ButtonGroup == "MainMenu")
             {
+                if (!Away)
+                {
+                    Buttons.Remove(Rate_App);
+                    Buttons.Remove(Buy_Full_MainMenu);
+                }
                 if (RatingsChek())
                 {
-                    Buttons.Add(Rate_App);
+                    if (!Away)
+                    {
+                        Buttons.Add(Rate_App);
+                    }
                 }
                 else if (!StaticFunctions.FullVersion)
                 {
@@ -1237,7 +1246,10 @@ public class MainMenu_Reworked : MonoBehaviour
                     }
                     else if (BuyChek())
                     {
-                        Buttons.Add(Buy_Full_MainMenu);
+                        if (!Away)
+                        {
+                            Buttons.Add(Buy_Full_MainMenu);
+                        }
                     }
                 }
             }
