@@ -339,6 +339,7 @@ public class StatisticsScrean : MonoBehaviour {
 		PlayerPrefs.SetInt ("QuestionToUse", -1);
 		PlayerPrefs.SetInt ("endofSet", StaticFunctions.GetNumberOfQuestionInSet(8));
 		PlayerPrefs.SetInt ("Correct", 1);
+		PlayMenuSound ();
 		startGame ();
 	}
 	public void StartPabudsmarken()
