@@ -62,6 +62,8 @@ public class ClickImage : MonoBehaviour {
 
 	void  OnMouseDown()
 	{
-		Debug.Log("RayTest: "+GetComponent<RaycastHit>().point);
+		RaycastHit hit;
+		Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit, 100);
+		Debug.Log("RayTest: "+hit.point);
 	}
 }

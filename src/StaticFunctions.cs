@@ -171,9 +171,8 @@ public static class StaticFunctions{
 	public static bool ChekTimeRequierment()
 	{
 		System.TimeSpan Result = MaxTime - (System.DateTime.UtcNow - TimeStarted);
-		// Time counts as out only once the remaining span is negative in both the minutes and the
-		// seconds part.
-		if (Result.Seconds < 0 && Result.Minutes<=0) {
+		// Time counts as out once the whole remaining span is negative.
+		if (Result.TotalSeconds < 0) {
 			return false;
 		} else
 			return true;
@@ -547,7 +546,7 @@ public static class StaticFunctions{
 			}
 			return "okänt";
 		} else
-			return "" + PlayerPrefs.GetInt ("Type");
+			return "" + Type;
 	}
 		
 }

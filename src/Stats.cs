@@ -42,9 +42,8 @@ public class Stats : MonoBehaviour {
 
 		string RealCategory = StaticFunctions.GetCategory (true, -1); //Get Category
 
-		// The "#.##" format drops trailing zeros and shows nothing before the point for values
-		// under one.
-		string FinalScore = "Antal rätt: "+ Score +"/"+ Erpectedscore+" (" + Procent.ToString ("#.##") + "%)";
+		// The "0.##" format drops trailing zeros.
+		string FinalScore = "Antal rätt: "+ Score +"/"+ Erpectedscore+" (" + Procent.ToString ("0.##") + "%)";
 		FScore.text = FinalScore;
 		FCategory.text = RealCategory;
 	

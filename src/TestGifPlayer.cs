@@ -97,8 +97,8 @@ public class TestGifPlayer : MonoBehaviour {
 						AnimatedGifPlayer.FileName = EventL [ranIndex];
 						GetComponent<RawImage> ().color = new Color (GetComponent<RawImage> ().color.r, GetComponent<RawImage> ().color.g, GetComponent<RawImage> ().color.b, 0);
 						AnimatedGifPlayer.AutoPlay = false;
-						// Subscribed again every cycle, so GifRedy may run more than once per
-						// load.
+						// Subscribed once: the handler of an earlier cycle is taken off first.
+						AnimatedGifPlayer.OnReady -= GifRedy;
 						AnimatedGifPlayer.OnReady += GifRedy;
 						Debug.Log ("TimeScale : " + AnimatedGifPlayer.TimeScale + AnimatedGifPlayer.FileName);
 					}
