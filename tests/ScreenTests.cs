@@ -70,6 +70,18 @@ public class ScreenTests : Play
 		Do("click Spara");
 	}
 
+	/// <summary>Answers the next questions right, noting each question; gives the last screen.</summary>
+	static string AnswerRight(int count, HashSet<string> asked)
+	{
+		string screen = null;
+		for (int i = 0; i < count; i++)
+		{
+			asked.Add(QuestionText());
+			screen = Do("click " + Right());
+		}
+		return screen;
+	}
+
 	[Fact]
 	public void OwnQuestionRoundsPlayACategoryOrTheMixAndWarnUnderFive()
 	{
@@ -89,13 +101,9 @@ public class ScreenTests : Play
 		string screen = Do("wait 1");
 		Assert.Contains("Fråga: 1/5 Poäng: 0  Kategori: Fordonet", screen);
 		HashSet<string> asked = new HashSet<string>();
-		for (int i = 0; i < 5; i++)
-		{
-			Assert.StartsWith("Bil ", QuestionText());
-			asked.Add(QuestionText());
-			screen = Do("click " + Right());
-		}
+		screen = AnswerRight(5, asked);
 		Assert.Equal(5, asked.Count);
+		Assert.All(asked, q => Assert.StartsWith("Bil ", q));
 		Assert.Contains("text FScore: Antal rätt: 5/5 (100%)", screen);
 		Assert.DoesNotContain("Nytt rekord", screen);
 		Assert.False(PlayerPrefs.HasKey("Fordonet"));
@@ -103,11 +111,7 @@ public class ScreenTests : Play
 
 		asked.Clear();
 		Do("click Blandade frågor");
-		for (int i = 0; i < 9; i++)
-		{
-			asked.Add(QuestionText());
-			screen = Do("click " + Right());
-		}
+		screen = AnswerRight(9, asked);
 		Assert.Equal(9, asked.Count);
 		Assert.Contains("text FCategory: Blandade frågor", screen);
 
@@ -124,11 +128,7 @@ public class ScreenTests : Play
 		Script<MainMenu_Reworked>().EgnaFrogorTestFrom_EgnaFrogor();
 		asked.Clear();
 		Do("click Blandade frågor");
-		for (int i = 0; i < 35; i++)
-		{
-			asked.Add(QuestionText());
-			screen = Do("click " + Right());
-		}
+		screen = AnswerRight(35, asked);
 		Assert.Equal(35, asked.Count);
 		Assert.Contains("Antal rätt: 35/35", screen);
 		Assert.Contains(asked, q => q.StartsWith("Miljö 3") && int.Parse(q.Substring(6)) >= 35);
