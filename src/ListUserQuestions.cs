@@ -155,11 +155,9 @@ public class ListUserQuestions : MonoBehaviour {
 		if (i_co == 0) {
 
 			GameObject gameObject = Instantiate<GameObject> (EmptyIm);
-			float DeltaH = gameObject.GetComponent<RectTransform> ().sizeDelta [1];
 			gameObject.transform.SetParent (canvas_Stats.transform, false);
 			Debug.Log ("AddedTopEmptyIm");
 			gameObject.GetComponent<RectTransform> ().sizeDelta = new Vector2 (0, ImageHeight / 10);
-			float DeltaH_a = gameObject.GetComponent<RectTransform> ().sizeDelta [1];
 			float startH = (ImageHeight / 10 * (Rows / 2f)) - (ImageHeight * 0.05f);
 
 			gameObject.GetComponent<Transform> ().localPosition = new Vector3 (gameObject.GetComponent<Transform> ().localPosition.x, gameObject.GetComponent<Transform> ().localPosition.y + startH - (ImageHeight/10 * i_co), gameObject.GetComponent<Transform> ().localPosition.z);
@@ -172,11 +170,9 @@ public class ListUserQuestions : MonoBehaviour {
 			for (int i = 0; i < MixQ_IDList[i_main].Count; i++) {
 
 				GameObject gameObject = Instantiate<GameObject> (Question_Prefab);
-				float DeltaH = gameObject.GetComponent<RectTransform> ().sizeDelta [1];
 				gameObject.transform.SetParent (canvas_Stats.transform, false);
 				Debug.Log ("AddedObject");
 				gameObject.GetComponent<RectTransform> ().sizeDelta = new Vector2 (0, ImageHeight / 10);
-				float DeltaH_a = gameObject.GetComponent<RectTransform> ().sizeDelta [1];
 				float startH = (ImageHeight / 10 * (Rows / 2f)) - (ImageHeight * 0.05f);
 
 				gameObject.GetComponent<Transform> ().localPosition = new Vector3 (gameObject.GetComponent<Transform> ().localPosition.x, gameObject.GetComponent<Transform> ().localPosition.y + startH - (ImageHeight/10 * i_co), gameObject.GetComponent<Transform> ().localPosition.z);
@@ -218,11 +214,9 @@ public class ListUserQuestions : MonoBehaviour {
 		for (bool loop1_3 = false; i_co < MIN_NumberOfQuestions || !loop1_3; i_co++,loop1_3=true) {
 
 			GameObject gameObject = Instantiate<GameObject> (EmptyIm);
-			float DeltaH = gameObject.GetComponent<RectTransform> ().sizeDelta [1];
 			gameObject.transform.SetParent (canvas_Stats.transform, false);
 			Debug.Log ("AddedEmptyIm");
 			gameObject.GetComponent<RectTransform> ().sizeDelta = new Vector2 (0, ImageHeight / 10);
-			float DeltaH_a = gameObject.GetComponent<RectTransform> ().sizeDelta [1];
 			float startH = (ImageHeight / 10 * (Rows / 2f)) - (ImageHeight * 0.05f);
 
 			gameObject.GetComponent<Transform> ().localPosition = new Vector3 (gameObject.GetComponent<Transform> ().localPosition.x, gameObject.GetComponent<Transform> ().localPosition.y + startH - (ImageHeight/10 * i_co), gameObject.GetComponent<Transform> ().localPosition.z);

@@ -142,7 +142,6 @@ public class QuestionEngine : MonoBehaviour
     }
     private void PrepareGameQuestions(int type, int questionID)
     {
-        SignsKeeper temp = new SignsKeeper();
         signs = GetComponent<SignsKeeper>();
 
         {
@@ -299,7 +298,6 @@ public class QuestionEngine : MonoBehaviour
     }
     private void generateSignQuestion()
     {
-        SignsKeeper temp = new SignsKeeper();
         signs = GetComponent<SignsKeeper>();
     }
     private int GetNextQuestionID()
@@ -434,7 +432,6 @@ public class QuestionEngine : MonoBehaviour
             {
                 if (LoadedQuestionToUse == -1) //Get a random quesiton.
                 {
-                    SignsKeeper temp = new SignsKeeper();
                     signs = GetComponent<SignsKeeper>();
 
                     System.Random rnd = new System.Random();
@@ -565,7 +562,6 @@ public class QuestionEngine : MonoBehaviour
         }
     }
     void CalculateHeaderSize() {
-        float temp = Screen.height;
         // Integer division comes first, so heights under 100 give 0. For example, 1920 / 100 = 19
         // and 19 * 6 = 114, not the exact 115.2.
         HeaderSize = Screen.height / 100 * 6; // it is always 6% of hight of total screen
@@ -710,8 +706,8 @@ public class QuestionEngine : MonoBehaviour
         }
         if (TUQQuestionImage != null)
         {
-            GameObject newImage = (GameObject)Instantiate(ImagePrefab);
-            newHiddenImage = (GameObject)Instantiate(HiddenQuestionImage);
+            GameObject newImage = Instantiate(ImagePrefab);
+            newHiddenImage = Instantiate(HiddenQuestionImage);
             newHiddenImage.transform.SetParent(canvas.transform, false);
             foreach (Transform item in newImage.GetComponent<Transform>())
             {
@@ -725,7 +721,7 @@ public class QuestionEngine : MonoBehaviour
                     // below the header. For example, a 1000 px screen with a 60 px header gives
                     // toMove = 500 - 470 = 30.
                     int StartWindowScreen = Screen.height - header;
-                    int TotalScreen = (int)Screen.height / 2;
+                    int TotalScreen = Screen.height / 2;
                     int StartWindowSize = StartWindowScreen / 2;
                     int toMove = TotalScreen - StartWindowSize;
                     RectTransform rt = (RectTransform)newImage.transform;
@@ -761,7 +757,7 @@ public class QuestionEngine : MonoBehaviour
 
 
 
-        GameObject Quest = (GameObject)Instantiate(Question);
+        GameObject Quest = Instantiate(Question);
         Quest.transform.SetParent(canvas.transform, false);
         int StartWindowScreen = Screen.height - header;
 
@@ -815,7 +811,7 @@ public class QuestionEngine : MonoBehaviour
             Quest.GetComponent<RectTransform>().sizeDelta = new Vector2(Quest.GetComponent<RectTransform>().sizeDelta.x, quesitonSize);
         }
 
-        int TotalScreen = (int)Screen.height / 2;
+        int TotalScreen = Screen.height / 2;
         int StartWindowSize = StartWindowScreen / 2;
         int toMove = TotalScreen - StartWindowSize;
         Quest.GetComponent<Transform>().localPosition = new Vector3(Quest.GetComponent<Transform>().localPosition.x, Quest.GetComponent<Transform>().localPosition.y + (StartWindowScreen / 2) - (quesitonSize / 2f) - toMove, Quest.GetComponent<Transform>().localPosition.z);
@@ -829,9 +825,8 @@ public class QuestionEngine : MonoBehaviour
 
 
 
-        GameObject Quest = (GameObject)Instantiate(Question);
+        GameObject Quest = Instantiate(Question);
         Quest.transform.SetParent(canvas.transform, false);
-        int NotQuestionSpace = 0;
 
         header = createImage(header, quest);
 
@@ -878,7 +873,7 @@ public class QuestionEngine : MonoBehaviour
             Quest.GetComponent<RectTransform>().sizeDelta = new Vector2(Quest.GetComponent<RectTransform>().sizeDelta.x, quesitonSize);
         }
 
-        int TotalScreen = (int)Screen.height / 2;
+        int TotalScreen = Screen.height / 2;
         int StartWindowSize = StartWindowScreen / 2;
         int toMove = TotalScreen - StartWindowSize;
         Quest.GetComponent<Transform>().localPosition = new Vector3(Quest.GetComponent<Transform>().localPosition.x, Quest.GetComponent<Transform>().localPosition.y + (StartWindowScreen / 2) - (quesitonSize / 2f) - toMove, Quest.GetComponent<Transform>().localPosition.z);
@@ -905,14 +900,13 @@ public class QuestionEngine : MonoBehaviour
         int StartWindowScreen = Screen.height - (int)header;
         int Identifyer = 0;
         int buttonsize = StartWindowScreen;
-        GameObject buttons = (GameObject)Instantiate(ImageQuestion);
+        GameObject buttons = Instantiate(ImageQuestion);
         buttons.transform.SetParent(canvas.transform, false);
         System.Random rnd = new System.Random();
         // The correct sign goes into a child named "1" to "4". Next(1,5) excludes 5, so the image
         // grid must have children with exactly these names.
         int CorIndex = rnd.Next(1, 5);
         string name = "" + CorIndex;
-        SignsKeeper temp = new SignsKeeper();
         signs = GetComponent<SignsKeeper>();
         string nameC = "";
         if (quest == null)
@@ -1078,7 +1072,7 @@ public class QuestionEngine : MonoBehaviour
     {
         //This functions creats the buttons at the bottom of the screen.
         int NotQuestionSpace;
-        NotQuestionSpace = NotQuestionSpace = Screen.height / 100 * 10; // fotter size
+        NotQuestionSpace = Screen.height / 100 * 10; // fotter size
         if (quest != null)
         {
             UTQAlternatives = quest.Alternatives;
@@ -1090,12 +1084,12 @@ public class QuestionEngine : MonoBehaviour
         List<Text> l = new List<Text>();
         for (; numero < UTQAlternatives.Length; numero++)
         {
-            GameObject newButton = (GameObject)Instantiate(button);
+            GameObject newButton = Instantiate(button);
             newButton.transform.SetParent(canvas.transform, false);
             // Each button gets an equal share of the free height, scaled by 0.8 for gaps. For
             // example, 800 px with 4 alternatives gives 160 px per button.
             float buttonsize = (StartWindowScreen / UTQAlternatives.Length) * 0.8f;
-            newButton.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (float)buttonsize + 2); 
+            newButton.GetComponent<RectTransform>().sizeDelta = new Vector2(0, buttonsize + 2); 
             newButton.GetComponent<Transform>().localPosition = new Vector3(newButton.GetComponent<Transform>().localPosition.x, newButton.GetComponent<Transform>().localPosition.y + (buttonsize * numero) - ((Screen.height / 2) - (buttonsize / 2f)) + (NotQuestionSpace), newButton.GetComponent<Transform>().localPosition.z);
             newButton.GetComponent<Transform>().GetComponentInChildren<Text>().text = UTQAlternatives[numero];
             l.Add(newButton.GetComponent<Transform>().GetComponentInChildren<Text>());
@@ -1250,16 +1244,16 @@ public class QuestionEngine : MonoBehaviour
         {
             if (!StaticFunctions.InspectQuestion)
             {
-                Fott = (GameObject)Instantiate(fotter);
+                Fott = Instantiate(fotter);
             }
             else
             {
-                Fott = (GameObject)Instantiate(fotter_end);
+                Fott = Instantiate(fotter_end);
             }
         }
         else
         {
-            Fott = (GameObject)Instantiate(Normalfotter);
+            Fott = Instantiate(Normalfotter);
         }
 
         Fott.transform.SetParent(canvas.transform, false);
@@ -1493,7 +1487,7 @@ public class QuestionEngine : MonoBehaviour
         // This must run before the results are filled in: it rebuilds the graded list and adds up
         // totalPoints, which the result view reads.
         BuildQuestionList();
-        GameObject Quest = (GameObject)Instantiate(FinalTestResult);
+        GameObject Quest = Instantiate(FinalTestResult);
         Quest.transform.SetParent(canvas.transform, false);
         int StartWindowScreen = Screen.height;
         StaticFunctions.EndedTest = true;
@@ -1547,7 +1541,7 @@ public class QuestionEngine : MonoBehaviour
 
         float quesitonSize = Quest.GetComponent<RectTransform>().sizeDelta.y;
 
-        int TotalScreen = (int)Screen.height / 2;
+        int TotalScreen = Screen.height / 2;
         int StartWindowSize = StartWindowScreen / 2;
         int toMove = TotalScreen - StartWindowSize;
         Quest.GetComponent<Transform>().localPosition = new Vector3(Quest.GetComponent<Transform>().localPosition.x, Quest.GetComponent<Transform>().localPosition.y + 0 - (quesitonSize / 2f) - toMove, Quest.GetComponent<Transform>().localPosition.z);
@@ -1585,7 +1579,7 @@ public class QuestionEngine : MonoBehaviour
     }
     private void CreatOverviewView(int header = 0)
     {
-        GameObject Quest = (GameObject)Instantiate(Owerview);
+        GameObject Quest = Instantiate(Owerview);
         Quest.transform.SetParent(canvas.transform, false);
         int StartWindowScreen = Screen.height - header;
         for (int i = 0; i < Quest.GetComponent<Transform>().childCount; i++)
@@ -1632,7 +1626,7 @@ public class QuestionEngine : MonoBehaviour
 
         float quesitonSize = Quest.GetComponent<RectTransform>().sizeDelta.y;
 
-        int TotalScreen = (int)Screen.height / 2;
+        int TotalScreen = Screen.height / 2;
         int StartWindowSize = StartWindowScreen / 2;
         int toMove = TotalScreen - StartWindowSize;
         Quest.GetComponent<Transform>().localPosition = new Vector3(Quest.GetComponent<Transform>().localPosition.x, Quest.GetComponent<Transform>().localPosition.y + 0 - (quesitonSize / 2f) - toMove, Quest.GetComponent<Transform>().localPosition.z);

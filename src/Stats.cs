@@ -14,8 +14,8 @@ public class Stats : MonoBehaviour {
 	void Start () {
 		UpdateScores ();
 		MissionFile Mission_status = MissionChek ();
-		float Erpectedscore = (float)PlayerPrefs.GetInt ("endofSet");
-		float Score = (float)PlayerPrefs.GetInt ("score");
+		float Erpectedscore = PlayerPrefs.GetInt ("endofSet");
+		float Score = PlayerPrefs.GetInt ("score");
 		// A zero endofSet gives an infinite or NaN percentage, which fails the mission check.
 		float Procent = Score / Erpectedscore * 100;
 		Debug.Log ("Pros: " + Score / Erpectedscore + " " + Score + " " + Erpectedscore + " " + Procent.ToString ("#.##"));

@@ -18,7 +18,6 @@ namespace UnityEngine
 		public static implicit operator bool(Object exists) { return exists != null && !exists.destroyed; }
 
 		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Instantiate(original); }
-		public static Object Instantiate(Object original) { return Engine.Instantiate(original); }
 		public static void Destroy(Object obj) { Engine.Destroy(obj); }
 		public static void DontDestroyOnLoad(Object target) { Engine.Keep(target); }
 	}
