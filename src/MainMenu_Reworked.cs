@@ -200,7 +200,7 @@ public class MainMenu_Reworked : MonoBehaviour
     private void ResetMenu()
     {
         // Returning to the menu clears any running question set and mission.
-        StaticFunctions.ResetQuestionEnginePrefabs();
+        StaticFunctions.ResetQuestionEnginePrefs();
         StaticFunctions.MissionInProgress = 0;
         Debug.Log("Resseting mission");
     }

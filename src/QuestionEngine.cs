@@ -589,7 +589,7 @@ public class QuestionEngine : MonoBehaviour
                         // This runs only while the test is in progress. Once ended, questions are
                         // read by number from the graded list so the order stays fixed for
                         // inspection.
-                        q = StaticFunctions.popRandomElement();
+                        q = StaticFunctions.GetCurrentQuestion();
                     }
                     else
                     {
@@ -616,7 +616,7 @@ public class QuestionEngine : MonoBehaviour
                     FinalTestQuestions q = null;
                     if (!StaticFunctions.EndedTest)
                     {
-                        q = StaticFunctions.popRandomElement();
+                        q = StaticFunctions.GetCurrentQuestion();
                     }
                     else
                     {
@@ -656,7 +656,7 @@ public class QuestionEngine : MonoBehaviour
                 StaticFunctions.FinalTestQuestionNumber = 0;
                 StaticFunctions.GenerateFacit();
                 StaticFunctions.GenerateMarkList();
-                StaticFunctions.GenerateAnswereAnsweresList();
+                StaticFunctions.GenerateAnsweredList();
                 SceneManager.LoadScene(SceneManager.GetActiveScene().name);
                
             }

@@ -103,7 +103,7 @@ public static class StaticFunctions{
 	/// Restores PlayerPrefs quiz state and clears the exam list, so the next quiz starts at
 	/// question 1 with score 0.
 	/// </summary>
-	public static void ResetQuestionEnginePrefabs()
+	public static void ResetQuestionEnginePrefs()
 	{
 		PlayerPrefs.SetInt ("Type" ,1);
 		PlayerPrefs.SetInt("QuestionNumber", 1);
@@ -203,23 +203,23 @@ public static class StaticFunctions{
 		}
 	}
 
-	public static void GenerateAnswereAnsweresList()
+	public static void GenerateAnsweredList()
 	{
 		for (int i = 0; i <= 70; i++) {
 			AnsweredList.Add (-1);
 		}
 	}
 
-	public static void SetFacitValue(bool valu)
+	public static void SetFacitValue(bool correct)
 	{
 		// Indexed by the current exam question, so the list must be generated before the first
 		// answer.
-		QuestionFacit[FinalTestQuestionNumber] = valu;
+		QuestionFacit[FinalTestQuestionNumber] = correct;
 	}
 
-	public static bool GetFacitValue(int valu)
+	public static bool GetFacitValue(int questionNumber)
 	{
-		return QuestionFacit[valu];
+		return QuestionFacit[questionNumber];
 	}
 
 
@@ -281,7 +281,7 @@ public static class StaticFunctions{
 		SavedList = NewList;
 	}
 
-	public static FinalTestQuestions popRandomElement()
+	public static FinalTestQuestions GetCurrentQuestion()
 	{
 
 		// Returns the question at the current exam index without removing it.

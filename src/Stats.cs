@@ -110,7 +110,7 @@ public class Stats : MonoBehaviour {
 		} else if (StaticFunctions.MissionInProgress != 0) {
 			
 			StaticFunctions.Current_Menu = "MainMenu";
-			StaticFunctions.ResetQuestionEnginePrefabs ();
+			StaticFunctions.ResetQuestionEnginePrefs ();
 			SceneManager.LoadScene (6);
 		} else {
 			StaticFunctions.Current_Menu = "TrafikreglarMenu";
