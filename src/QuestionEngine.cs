@@ -57,7 +57,7 @@ public class QuestionEngine : MonoBehaviour
     private string[] UTQAlternatives;
     private int UTQAnswere = 0;
     private string UTQQuestion;
-    private Sprite TUQQuestionImage;
+    private Sprite UTQQuestionImage;
     private int UTQsize;
 
     Dictionary<int, bool> UsedDictionary = new Dictionary<int, bool>();
@@ -71,41 +71,41 @@ public class QuestionEngine : MonoBehaviour
     public Sprite Circle;
     public Sprite unFlag;
 
-    private Sprite getQuestionByType(int QuestionNumber) //used to access signs dynamically
+    private Sprite getSignByType(int signIndex) //used to access signs dynamically
     {
         if (ImageQuestionType == 6)
         {
-            return signs.lokaliseringsmarken[QuestionNumber];
+            return signs.lokaliseringsmarken[signIndex];
         }
         if (ImageQuestionType == 7)
         {
-            return signs.anvisningsmarken[QuestionNumber];
+            return signs.anvisningsmarken[signIndex];
         }
         if (ImageQuestionType == 8)
         {
-            return signs.förbudsmarken[QuestionNumber];
+            return signs.förbudsmarken[signIndex];
         }
         if (ImageQuestionType == 9)
         {
-            return signs.pabudsmarken[QuestionNumber];
+            return signs.pabudsmarken[signIndex];
         }
         if (ImageQuestionType == 10)
         {
-            return signs.tillagstavlor[QuestionNumber];
+            return signs.tillagstavlor[signIndex];
         }
         if (ImageQuestionType == 11)
         {
-            return signs.varningsmarken[QuestionNumber];
+            return signs.varningsmarken[signIndex];
         }
         if (ImageQuestionType == 12)
         {
-            return signs.vajningsplikt[QuestionNumber];
+            return signs.vajningsplikt[signIndex];
         }
         if (ImageQuestionType == 13)
         {
-            return signs.vagmarkeringar[QuestionNumber];
+            return signs.vagmarkeringar[signIndex];
         }
-        return signs.lokaliseringsmarken[QuestionNumber];
+        return signs.lokaliseringsmarken[signIndex];
     }
     private PlayerDefinedQuestion GetQuestionFromString(string Question)
     {
@@ -150,7 +150,7 @@ public class QuestionEngine : MonoBehaviour
                 UTQAlternatives = HumanQuestion[questionID].Alternatives;
                 UTQAnswere = HumanQuestion[questionID].Answere;
                 UTQQuestion = HumanQuestion[questionID].Question;
-                TUQQuestionImage = HumanQuestion[questionID].QuestionImage;
+                UTQQuestionImage = HumanQuestion[questionID].QuestionImage;
                 if (StaticFunctions.FullVersion)
                     UTQsize = HumanQuestion.Length;
                 else
@@ -161,7 +161,7 @@ public class QuestionEngine : MonoBehaviour
                 UTQAlternatives = CarQuestion[questionID].Alternatives;
                 UTQAnswere = CarQuestion[questionID].Answere;
                 UTQQuestion = CarQuestion[questionID].Question;
-                TUQQuestionImage = CarQuestion[questionID].QuestionImage;
+                UTQQuestionImage = CarQuestion[questionID].QuestionImage;
                 if (StaticFunctions.FullVersion)
                     UTQsize = CarQuestion.Length;
                 else
@@ -172,7 +172,7 @@ public class QuestionEngine : MonoBehaviour
                 UTQAlternatives = ReglerOchSignal[questionID].Alternatives;
                 UTQAnswere = ReglerOchSignal[questionID].Answere;
                 UTQQuestion = ReglerOchSignal[questionID].Question;
-                TUQQuestionImage = ReglerOchSignal[questionID].QuestionImage;
+                UTQQuestionImage = ReglerOchSignal[questionID].QuestionImage;
                 if (StaticFunctions.FullVersion)
                     UTQsize = ReglerOchSignal.Length;
                 else
@@ -183,7 +183,7 @@ public class QuestionEngine : MonoBehaviour
                 UTQAlternatives = SvoraForhollanden[questionID].Alternatives;
                 UTQAnswere = SvoraForhollanden[questionID].Answere;
                 UTQQuestion = SvoraForhollanden[questionID].Question;
-                TUQQuestionImage = SvoraForhollanden[questionID].QuestionImage;
+                UTQQuestionImage = SvoraForhollanden[questionID].QuestionImage;
                 if (StaticFunctions.FullVersion)
                     UTQsize = SvoraForhollanden.Length;
                 else
@@ -194,7 +194,7 @@ public class QuestionEngine : MonoBehaviour
                 UTQAlternatives = EcoDrives[questionID].Alternatives;
                 UTQAnswere = EcoDrives[questionID].Answere;
                 UTQQuestion = EcoDrives[questionID].Question;
-                TUQQuestionImage = EcoDrives[questionID].QuestionImage;
+                UTQQuestionImage = EcoDrives[questionID].QuestionImage;
                 if (StaticFunctions.FullVersion)
                     UTQsize = EcoDrives.Length;
                 else
@@ -262,7 +262,7 @@ public class QuestionEngine : MonoBehaviour
                 UTQAlternatives = TestQuestions[questionID].Alternatives;
                 UTQAnswere = TestQuestions[questionID].Answere;
                 UTQQuestion = TestQuestions[questionID].Question;
-                TUQQuestionImage = TestQuestions[questionID].QuestionImage;
+                UTQQuestionImage = TestQuestions[questionID].QuestionImage;
                 UTQsize = TestQuestions.Length;
             }
             else if (type >= 20 && type < 30)//Own questions
@@ -287,7 +287,7 @@ public class QuestionEngine : MonoBehaviour
                 UTQAlternatives = Temp;
                 UTQAnswere = PDQ.Correct;
                 UTQQuestion = PDQ.Question;
-                TUQQuestionImage = null;
+                UTQQuestionImage = null;
                 if (StaticFunctions.FullVersion)
                     UTQsize = StaticFunctions.UserQuestionsList.Count;
                 else
@@ -353,7 +353,7 @@ public class QuestionEngine : MonoBehaviour
         // Format: ID$Type£ID$Type£... An entry with no '$' makes sparts[1] throw.
         string q_QestionIndex = PlayerPrefs.GetString("OwnQuestionIndex", string.Empty); //Format: ID$Type£ID$Type£...
 
-        List<PlayerDefinedQuestionID> Cata = new List<PlayerDefinedQuestionID>();
+        List<PlayerDefinedQuestionID> QuestionIDs = new List<PlayerDefinedQuestionID>();
 
         if (q_QestionIndex.Length > 0)
         {
@@ -369,18 +369,18 @@ public class QuestionEngine : MonoBehaviour
                 // is used for the mixed request, type 26.
                 if (iD > -1 && Type == Type_q && !fullArray)
                 {
-                    Cata.Add(new PlayerDefinedQuestionID(iD, Type));//contains the id + type both same and not same type
+                    QuestionIDs.Add(new PlayerDefinedQuestionID(iD, Type));//contains the id + type both same and not same type
                 }
                 else
                 {
                     if (iD > -1 && fullArray)
                     {
-                        Cata.Add(new PlayerDefinedQuestionID(iD, Type));
+                        QuestionIDs.Add(new PlayerDefinedQuestionID(iD, Type));
                     }
                 }
             }
         }
-        return Cata;
+        return QuestionIDs;
     }
     private void LoadeSettings()//Loads the varibles and question depending on Question type use
     {
@@ -451,7 +451,7 @@ public class QuestionEngine : MonoBehaviour
         // -5 marks unscored test questions.
         List<int> Multis = new List<int>() { 7, 5, 16, 16, 1,1,1,1,1,1,1,1,1,1,1,1,1,1,1,1, 5, 5 };
         List<int> Category = new List<int> { 2, 5, 4, 3, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, -1, 1, -5 };
-        Dictionary<string, bool> Dicist = new Dictionary<string, bool>();
+        Dictionary<string, bool> DrawnQuestions = new Dictionary<string, bool>();
         Dictionary<string, int> Signs = new Dictionary<string, int>();
         for (int i = 0; i < Multis.Count; i++)
         {
@@ -500,34 +500,34 @@ public class QuestionEngine : MonoBehaviour
             // This call with index 0 is made only to fill UTQsize for the category, which the
             // filtering loop below needs.
             PrepareGameQuestions(QuestionType, 0);//UTQsize is placed with the right info.
-            List<int> temp = new List<int>();//clear every time since we are poping every elemnt from it!
+            List<int> freeQuestions = new List<int>();//clear every time since we are poping every elemnt from it!
             for (int z = 0; z < UTQsize; z++)
             {
                 // Keys are "index:type", so the same index in two different categories does not
                 // clash. Only repeats within one category are skipped.
-                if (Dicist.ContainsKey(z + ":" + QuestionType))
+                if (DrawnQuestions.ContainsKey(z + ":" + QuestionType))
                 {
                     Debug.Log("Key alrdy listed: " + z + ":" + QuestionType);
                 }
                 else
                 {
-                    temp.Add(z);
+                    freeQuestions.Add(z);
                 }
             }
             for (int a = 0; a < MaxCount; a++)
             {
                 System.Random rnd = new System.Random();
-                // This assumes the category has at least MaxCount unused entries. If temp is
-                // empty, Next(0) returns 0 and temp[0] throws.
-                int d = rnd.Next(temp.Count);
-                Debug.Log("Local Question index: " + d);
-                // temp holds the real question indices that are still free, so d is a position in
-                // temp and b is the question index. Removing position d afterwards stops b being
-                // drawn twice in this batch.
-                int b = temp[d]; //since we are using a local list the index equals the actual index stored.
+                // This assumes the category has at least MaxCount unused entries. If freeQuestions
+                // is empty, Next(0) returns 0 and freeQuestions[0] throws.
+                int pick = rnd.Next(freeQuestions.Count);
+                Debug.Log("Local Question index: " + pick);
+                // freeQuestions holds the real question indices that are still free, so pick is a
+                // position in freeQuestions. Removing that position afterwards stops questionIndex
+                // being drawn twice in this batch.
+                int questionIndex = freeQuestions[pick]; //since we are using a local list the index equals the actual index stored.
                 FinalTestQuestions FTQ = new FinalTestQuestions();
                 FTQ.category = QuestionType;
-                PrepareGameQuestions(QuestionType, b);
+                PrepareGameQuestions(QuestionType, questionIndex);
                 // Types below 6 (including -5) are text questions that copy their alternatives.
                 // Types 6 and above are sign questions that store only the sign index and are
                 // drawn as pictures later.
@@ -536,7 +536,7 @@ public class QuestionEngine : MonoBehaviour
                     FTQ.Alternatives = UTQAlternatives;
                     FTQ.Answere = UTQAnswere;
                     FTQ.Question = UTQQuestion;
-                    FTQ.QuestionImage = TUQQuestionImage;
+                    FTQ.QuestionImage = UTQQuestionImage;
                     FTQ.ImageQuestion = false;
                     FTQ.category = QuestionType;
                     FTQ.NumberOfQstInCategory = UTQsize;
@@ -548,16 +548,16 @@ public class QuestionEngine : MonoBehaviour
                     FTQ.ImageQuestion = true;
                     ImageQuestionType = QuestionType;
                     FTQ.Question = UTQQuestion;
-                    FTQ.imgQuestionNumber = b;
+                    FTQ.imgQuestionNumber = questionIndex;
                     FTQ.category = QuestionType;
                     FTQ.NumberOfQstInCategory = UTQsize;
                     FTQ.chosenAnswere = -1; 
                 }
                 // This must come after the draw, so the same index cannot come back when a later
                 // -1 entry picks this sign type again.
-                Dicist.Add(b + ":" + QuestionType, true);
+                DrawnQuestions.Add(questionIndex + ":" + QuestionType, true);
                 FinalTestQuestionSet.Add(FTQ);
-                temp.RemoveAt(d);
+                freeQuestions.RemoveAt(pick);
             }
         }
     }
@@ -700,11 +700,11 @@ public class QuestionEngine : MonoBehaviour
             try
             {
                 // This catch swallows any error from the read and keeps the previous image.
-                TUQQuestionImage = quest.QuestionImage;
+                UTQQuestionImage = quest.QuestionImage;
             }
             catch { }
         }
-        if (TUQQuestionImage != null)
+        if (UTQQuestionImage != null)
         {
             GameObject newImage = Instantiate(ImagePrefab);
             newHiddenImage = Instantiate(HiddenQuestionImage);
@@ -713,7 +713,7 @@ public class QuestionEngine : MonoBehaviour
             {
                 if (item.name == "Image")
                 {
-                    item.GetComponent<Image>().sprite = TUQQuestionImage;
+                    item.GetComponent<Image>().sprite = UTQQuestionImage;
 
                     newImage.transform.SetParent(canvas.transform, false);
 
@@ -740,7 +740,7 @@ public class QuestionEngine : MonoBehaviour
                     {
                         if (nI.name == "Image")
                         {
-                            nI.GetComponent<Image>().sprite = TUQQuestionImage;
+                            nI.GetComponent<Image>().sprite = UTQQuestionImage;
                         }
 
                     }
@@ -906,16 +906,16 @@ public class QuestionEngine : MonoBehaviour
         // The correct sign goes into a child named "1" to "4". Next(1,5) excludes 5, so the image
         // grid must have children with exactly these names.
         int CorIndex = rnd.Next(1, 5);
-        string name = "" + CorIndex;
+        string correctButton = "" + CorIndex;
         signs = GetComponent<SignsKeeper>();
-        string nameC = "";
+        string correctName = "";
         if (quest == null)
         {
-            nameC = getQuestionByType(LoadedQuestionToUse).name;
+            correctName = getSignByType(LoadedQuestionToUse).name;
         }
         else
         {
-            nameC = getQuestionByType(quest.imgQuestionNumber).name;
+            correctName = getSignByType(quest.imgQuestionNumber).name;
         }
 
         int cur_counter = 0;
@@ -931,17 +931,17 @@ public class QuestionEngine : MonoBehaviour
                     Debug.Log("Shosen Image answere :: " + quest.chosenAnswere);
                 }
             }
-            if (name == tr.name)
+            if (correctButton == tr.name)
             {
                 if (quest == null)
                 {
-                    tr.GetComponent<Image>().sprite = getQuestionByType(LoadedQuestionToUse);
+                    tr.GetComponent<Image>().sprite = getSignByType(LoadedQuestionToUse);
                 }
                 else
                 {
-                    tr.GetComponent<Image>().sprite = getQuestionByType(quest.imgQuestionNumber);
+                    tr.GetComponent<Image>().sprite = getSignByType(quest.imgQuestionNumber);
                 }
-                Debug.Log("Found the correct image! " + CorIndex + "Name: " + nameC);
+                Debug.Log("Found the correct image! " + CorIndex + "Name: " + correctName);
 
                 {
                     if (!StaticFunctions.InspectQuestion)
@@ -970,13 +970,13 @@ public class QuestionEngine : MonoBehaviour
             else
             {
                 bool rnd_image = true;
-                int eq_infp = 0;
+                int wrongSign = 0;
                 // When the exam question is shown again, the wrong signs saved on the first
                 // showing are reused, so revisiting shows the same choices.
                 if (quest != null && quest.AlternativeSighns != null && !quest_Alternative_Empty)
                 {
                     rnd_image = false;
-                    eq_infp = quest.AlternativeSighns[cur_counter];
+                    wrongSign = quest.AlternativeSighns[cur_counter];
                     cur_counter++;
                 }
                 if (rnd_image)
@@ -984,19 +984,19 @@ public class QuestionEngine : MonoBehaviour
                     // Wrong signs start at index 1, so sign 0 is never a distractor. The draw
                     // retries while the sign is already on screen or is listed as a forbidden
                     // partner of the correct sign's name.
-                    eq_infp = rnd.Next(1, UTQsize);
-                    while(Randomset.Contains(eq_infp) || StaticFunctions.ForbidenCombinations.ContainsKey(nameC))
+                    wrongSign = rnd.Next(1, UTQsize);
+                    while(Randomset.Contains(wrongSign) || StaticFunctions.ForbidenCombinations.ContainsKey(correctName))
                     {
-                        if(Randomset.Contains(eq_infp))
+                        if(Randomset.Contains(wrongSign))
                         {
-                            eq_infp = rnd.Next(1, UTQsize);
+                            wrongSign = rnd.Next(1, UTQsize);
                         }
                         else
                         {
-                            List<string> ForbidenCombicationForThis = StaticFunctions.ForbidenCombinations[nameC];
-                            if (ForbidenCombicationForThis.Contains(getQuestionByType(eq_infp).name))
+                            List<string> ForbidenCombicationForThis = StaticFunctions.ForbidenCombinations[correctName];
+                            if (ForbidenCombicationForThis.Contains(getSignByType(wrongSign).name))
                             {
-                                eq_infp = rnd.Next(1, UTQsize);
+                                wrongSign = rnd.Next(1, UTQsize);
                             }
                             else
                             {
@@ -1005,7 +1005,7 @@ public class QuestionEngine : MonoBehaviour
                         }
                         
                     }
-                    Randomset.Add(eq_infp);
+                    Randomset.Add(wrongSign);
                     if (quest != null)
                     {
                         // On the first showing a fresh list is started, and
@@ -1016,7 +1016,7 @@ public class QuestionEngine : MonoBehaviour
                             quest.AlternativeSighns = new List<int>();
                             quest_Alternative_Empty = true;
                         }
-                        quest.AlternativeSighns.Add(eq_infp);
+                        quest.AlternativeSighns.Add(wrongSign);
                         cur_counter++;
                     }
                 }
@@ -1062,7 +1062,7 @@ public class QuestionEngine : MonoBehaviour
                 Buttons.Add(tr.name, tr.GetComponent<Transform>());
                 
                 Debug.Log("Adding incorrect button named: " + tr.GetComponent<Button>().name);
-                tr.GetComponent<Image>().sprite = getQuestionByType(eq_infp);
+                tr.GetComponent<Image>().sprite = getSignByType(wrongSign);
             }
         }
         buttons.GetComponent<RectTransform>().sizeDelta = new Vector2(0, (buttonsize) - (NotQuestionSpace * 2));//Take space from the fotter AND the question
@@ -1081,7 +1081,7 @@ public class QuestionEngine : MonoBehaviour
 
         int StartWindowScreen = Screen.height - NotQuestionSpace - (int)header;
         int numero = 0;//numeró
-        List<Text> l = new List<Text>();
+        List<Text> alternativeTexts = new List<Text>();
         for (; numero < UTQAlternatives.Length; numero++)
         {
             GameObject newButton = Instantiate(button);
@@ -1092,7 +1092,7 @@ public class QuestionEngine : MonoBehaviour
             newButton.GetComponent<RectTransform>().sizeDelta = new Vector2(0, buttonsize + 2); 
             newButton.GetComponent<Transform>().localPosition = new Vector3(newButton.GetComponent<Transform>().localPosition.x, newButton.GetComponent<Transform>().localPosition.y + (buttonsize * numero) - ((Screen.height / 2) - (buttonsize / 2f)) + (NotQuestionSpace), newButton.GetComponent<Transform>().localPosition.z);
             newButton.GetComponent<Transform>().GetComponentInChildren<Text>().text = UTQAlternatives[numero];
-            l.Add(newButton.GetComponent<Transform>().GetComponentInChildren<Text>());
+            alternativeTexts.Add(newButton.GetComponent<Transform>().GetComponentInChildren<Text>());
             if (quest != null)
             {
                 if (quest.chosenAnswere == numero)
@@ -1164,7 +1164,7 @@ public class QuestionEngine : MonoBehaviour
 
 
         }
-        StartCoroutine(TextSizeChek(l));
+        StartCoroutine(TextSizeChek(alternativeTexts));
     }
     /// <summary>
     /// The wait of one short moment lets best-fit text lay out first. Then every answer gets the
@@ -1387,12 +1387,12 @@ public class QuestionEngine : MonoBehaviour
         string[] elementsIn = StaticFunctions.GetStatistics();
         // There are keys for categories 0 to 15 only. Exam categories -5 and -1 never reach here:
         // test questions are left out of the graded list and -1 is replaced by a sign type.
-        Dictionary<int, int> FV = new Dictionary<int, int>() {{ 0, 0}, { 1, 0}, { 2, 0}, { 3, 0}, { 4, 0}, { 5, 0}, { 6, 0}, { 7, 0}, { 8, 0}, { 9,0}, { 10, 0}, { 11, 0}, { 12, 0}, { 13, 0}, { 14, 0}, {15, 0}};//category, failvalue.
+        Dictionary<int, int> FailsPerCategory = new Dictionary<int, int>() {{ 0, 0}, { 1, 0}, { 2, 0}, { 3, 0}, { 4, 0}, { 5, 0}, { 6, 0}, { 7, 0}, { 8, 0}, { 9,0}, { 10, 0}, { 11, 0}, { 12, 0}, { 13, 0}, { 14, 0}, {15, 0}};//category, failvalue.
         for (int e = 0; e < StaticFunctions.CorectedSavedList.Count; e++)
         {
             if (!StaticFunctions.CorectedSavedList[e].Correct)
             {
-                FV[StaticFunctions.CorectedSavedList[e].category] = FV[StaticFunctions.CorectedSavedList[e].category] + 1;
+                FailsPerCategory[StaticFunctions.CorectedSavedList[e].category] = FailsPerCategory[StaticFunctions.CorectedSavedList[e].category] + 1;
             }
         }
         //finding category with most errors 
@@ -1402,10 +1402,10 @@ public class QuestionEngine : MonoBehaviour
         string result_string = string.Empty;
         for (; f <= 15; f++)
         {
-            result_string += "" + f + ":" + FV[f] +"|";
-            if (FV[f] > errCount)
+            result_string += "" + f + ":" + FailsPerCategory[f] +"|";
+            if (FailsPerCategory[f] > errCount)
             {
-                errCount = FV[f];
+                errCount = FailsPerCategory[f];
                 hardestCategory = f;
             }
         }
@@ -1487,23 +1487,23 @@ public class QuestionEngine : MonoBehaviour
         // This must run before the results are filled in: it rebuilds the graded list and adds up
         // totalPoints, which the result view reads.
         BuildQuestionList();
-        GameObject Quest = Instantiate(FinalTestResult);
-        Quest.transform.SetParent(canvas.transform, false);
+        GameObject ResultPanel = Instantiate(FinalTestResult);
+        ResultPanel.transform.SetParent(canvas.transform, false);
         int StartWindowScreen = Screen.height;
         StaticFunctions.EndedTest = true;
         Debug.Log("Final list: " + StaticFunctions.CorectedSavedList[0].Correct + " Sice: " + StaticFunctions.CorectedSavedList.Count);
 
-        for (int i = 0; i < Quest.GetComponent<Transform>().childCount; i++)
+        for (int i = 0; i < ResultPanel.GetComponent<Transform>().childCount; i++)
         {
-            OverviewMap.Add(Quest.GetComponent<Transform>().GetChild(i).name, i);
-            Transform tf = Quest.GetComponent<Transform>().GetChild(i);
+            OverviewMap.Add(ResultPanel.GetComponent<Transform>().GetChild(i).name, i);
+            Transform tf = ResultPanel.GetComponent<Transform>().GetChild(i);
             int num = -5; //-5 indicates that this is a text, -4 indicates check(s) not defined
             // Children with names shorter than three characters are question tiles whose name is
             // their 0-based index. They are shown as 1-based.
-            if (Quest.GetComponent<Transform>().GetChild(i).name.Length < 3)
+            if (ResultPanel.GetComponent<Transform>().GetChild(i).name.Length < 3)
             {
                 int Real_name = -5; // server as a check.
-                Int32.TryParse(Quest.GetComponent<Transform>().GetChild(i).name, out Real_name);
+                Int32.TryParse(ResultPanel.GetComponent<Transform>().GetChild(i).name, out Real_name);
                 num = i;
                 tf.GetComponentInChildren<Text>().text = "" + (Real_name + 1);
                 if (StaticFunctions.CorectedSavedList[Real_name].Correct)
@@ -1516,35 +1516,35 @@ public class QuestionEngine : MonoBehaviour
                 }
                 tf.GetComponent<Button>().onClick.AddListener(() => { InspectSelectedQuestion(Real_name); });
             }
-            else if (Quest.GetComponent<Transform>().GetChild(i).name == "Menu")
+            else if (ResultPanel.GetComponent<Transform>().GetChild(i).name == "Menu")
             {
                 tf.GetComponent<Button>().onClick.AddListener(ToMenuFromFinalTest);//loads a new lvl remove overview etc.
             }
-            else if (Quest.GetComponent<Transform>().GetChild(i).name == "Status")
+            else if (ResultPanel.GetComponent<Transform>().GetChild(i).name == "Status")
             {
                 // The pass mark is 52 of 65 scored questions. The 70 drawn minus 5 unscored test
                 // questions gives 65.
                 if (StaticFunctions.totalPoints >= 52)
                 {
-                    Quest.GetComponent<Transform>().GetChild(i).GetComponent<Text>().text = "Godkänd";
+                    ResultPanel.GetComponent<Transform>().GetChild(i).GetComponent<Text>().text = "Godkänd";
                 }
                 else
                 {
-                    Quest.GetComponent<Transform>().GetChild(i).GetComponent<Text>().text = "Underkänd";
+                    ResultPanel.GetComponent<Transform>().GetChild(i).GetComponent<Text>().text = "Underkänd";
                 }
             }
-            else if (Quest.GetComponent<Transform>().GetChild(i).name == "Points")
+            else if (ResultPanel.GetComponent<Transform>().GetChild(i).name == "Points")
             {
-                Quest.GetComponent<Transform>().GetChild(i).GetComponent<Text>().text = "" + StaticFunctions.totalPoints + "/65";
+                ResultPanel.GetComponent<Transform>().GetChild(i).GetComponent<Text>().text = "" + StaticFunctions.totalPoints + "/65";
             }
         }
 
-        float quesitonSize = Quest.GetComponent<RectTransform>().sizeDelta.y;
+        float panelSize = ResultPanel.GetComponent<RectTransform>().sizeDelta.y;
 
         int TotalScreen = Screen.height / 2;
         int StartWindowSize = StartWindowScreen / 2;
         int toMove = TotalScreen - StartWindowSize;
-        Quest.GetComponent<Transform>().localPosition = new Vector3(Quest.GetComponent<Transform>().localPosition.x, Quest.GetComponent<Transform>().localPosition.y + 0 - (quesitonSize / 2f) - toMove, Quest.GetComponent<Transform>().localPosition.z);
+        ResultPanel.GetComponent<Transform>().localPosition = new Vector3(ResultPanel.GetComponent<Transform>().localPosition.x, ResultPanel.GetComponent<Transform>().localPosition.y + 0 - (panelSize / 2f) - toMove, ResultPanel.GetComponent<Transform>().localPosition.z);
         Debug.Log("End view created!");
     }
 
@@ -1579,17 +1579,17 @@ public class QuestionEngine : MonoBehaviour
     }
     private void CreatOverviewView(int header = 0)
     {
-        GameObject Quest = Instantiate(Owerview);
-        Quest.transform.SetParent(canvas.transform, false);
+        GameObject OverviewPanel = Instantiate(Owerview);
+        OverviewPanel.transform.SetParent(canvas.transform, false);
         int StartWindowScreen = Screen.height - header;
-        for (int i = 0; i < Quest.GetComponent<Transform>().childCount; i++)
+        for (int i = 0; i < OverviewPanel.GetComponent<Transform>().childCount; i++)
         {
-            OverviewMap.Add(Quest.GetComponent<Transform>().GetChild(i).name, i);
-            Transform tf = Quest.GetComponent<Transform>().GetChild(i);
+            OverviewMap.Add(OverviewPanel.GetComponent<Transform>().GetChild(i).name, i);
+            Transform tf = OverviewPanel.GetComponent<Transform>().GetChild(i);
             int RealName = -5; // -5 = Error
-            if (Quest.GetComponent<Transform>().GetChild(i).name.Length < 3)
+            if (OverviewPanel.GetComponent<Transform>().GetChild(i).name.Length < 3)
             {
-                Int32.TryParse(Quest.GetComponent<Transform>().GetChild(i).name, out RealName);
+                Int32.TryParse(OverviewPanel.GetComponent<Transform>().GetChild(i).name, out RealName);
                 
                 tf.GetComponentInChildren<Text>().text = "" + (RealName + 1);
                 tf.GetComponent<Button>().onClick.AddListener(() => { DisplaySelectedQuestion(RealName); });
@@ -1617,19 +1617,19 @@ public class QuestionEngine : MonoBehaviour
             }
             else
             {
-                if (Quest.GetComponent<Transform>().GetChild(i).name == "END")
+                if (OverviewPanel.GetComponent<Transform>().GetChild(i).name == "END")
                 {
                     tf.GetComponent<Button>().onClick.AddListener(gotoEndFinalTest);
                 }
             }
         }
 
-        float quesitonSize = Quest.GetComponent<RectTransform>().sizeDelta.y;
+        float panelSize = OverviewPanel.GetComponent<RectTransform>().sizeDelta.y;
 
         int TotalScreen = Screen.height / 2;
         int StartWindowSize = StartWindowScreen / 2;
         int toMove = TotalScreen - StartWindowSize;
-        Quest.GetComponent<Transform>().localPosition = new Vector3(Quest.GetComponent<Transform>().localPosition.x, Quest.GetComponent<Transform>().localPosition.y + 0 - (quesitonSize / 2f) - toMove, Quest.GetComponent<Transform>().localPosition.z);
+        OverviewPanel.GetComponent<Transform>().localPosition = new Vector3(OverviewPanel.GetComponent<Transform>().localPosition.x, OverviewPanel.GetComponent<Transform>().localPosition.y + 0 - (panelSize / 2f) - toMove, OverviewPanel.GetComponent<Transform>().localPosition.z);
         Debug.Log("Overwiev created!");
     }
 
