@@ -1098,20 +1098,20 @@ public class MainMenu_Reworked : MonoBehaviour
     /// </summary>
     public void StartMixedQuestions_UserQuestion()
     {
-        int Temp = StaticFunctions.UD_ManniskanNumberOfQ + StaticFunctions.UD_ForadiskasituationerNumberOfQ + StaticFunctions.UD_FordonetNumberOfQ + StaticFunctions.UD_MiljoNumberOfQ + StaticFunctions.UD_ReglerNumberOfQ;
+        int NumberOfQuestions = StaticFunctions.UD_ManniskanNumberOfQ + StaticFunctions.UD_ForadiskasituationerNumberOfQ + StaticFunctions.UD_FordonetNumberOfQ + StaticFunctions.UD_MiljoNumberOfQ + StaticFunctions.UD_ReglerNumberOfQ;
 
-        if(Temp > 35)
+        if(NumberOfQuestions > 35)
         {
-            Temp = 35;
+            NumberOfQuestions = 35;
         }
 
         PlayerPrefs.SetInt("Type", 26);
         PlayerPrefs.SetInt("QuestionNumber", 1);
         PlayerPrefs.SetInt("QuestionToUse", -1);
-        PlayerPrefs.SetInt("endofSet", Temp);
+        PlayerPrefs.SetInt("endofSet", NumberOfQuestions);
         PlayerPrefs.SetInt("Correct", 1);
         PlayMenuSound();
-        if (Temp < 5)
+        if (NumberOfQuestions < 5)
         {
             Display2FeawQuestionsVarning();
         }
@@ -1135,15 +1135,15 @@ public class MainMenu_Reworked : MonoBehaviour
         if (SaveString.Length > 0)
         {
 
-            string[] SplittString = SaveString.Split('£');
-            for (int i = 0; i < SplittString.Length; i++)
+            string[] Entries = SaveString.Split('£');
+            for (int i = 0; i < Entries.Length; i++)
             {
-                string[] SplittString2 = SplittString[i].Split('$');
+                string[] IdAndType = Entries[i].Split('$');
                 int ID = -1;
                 int Type = -1;
 
-                Int32.TryParse(SplittString2[0], out ID);
-                Int32.TryParse(SplittString2[1], out Type);
+                Int32.TryParse(IdAndType[0], out ID);
+                Int32.TryParse(IdAndType[1], out Type);
 
                 if (ID > -1 && Type > -1)
                 {

@@ -22,7 +22,7 @@ static public class Missions {
 		PlayerPrefs.SetInt ("QuestionToUse", -1);
 		// The set length comes from the category size, not from the mission.
 		PlayerPrefs.SetInt ("endofSet", StaticFunctions.GetNumberOfQuestionInSet(Mission.Type));
-		// This is the required number of correct answers taken from the mission.
+		// Correct is the mission's feedback flag: 1 shows right and wrong answers, 0 does not.
 		PlayerPrefs.SetInt ("Correct", Mission.Correct);
         // if the mission is a test start the timer
 		if (Mission.Type == 14) {
@@ -47,8 +47,8 @@ static public class Missions {
         MinMision = 1 ;
         // creat dictionary and add the mission info
         Dictionary<int, MissionFile> tempDict = new Dictionary<int, MissionFile>();
-        // The arguments are text, category, required correct, a fourth value and a flag. Missions
-        // with the same category recur in four tiers with rising thresholds.
+        // The arguments are text, category, required percentage, a fourth value and the feedback
+        // flag. Missions with the same category recur in four tiers with rising thresholds.
         tempDict.Add(1, new MissionFile("Klara Fordonet med minst 50% rätt", 2, 50, 100, 0));
         tempDict.Add(2, new MissionFile("Uppnå 55% rätt på vägmarkringar", 13, 55, 100, 1));
         tempDict.Add(3, new MissionFile("Klara Förrädiska situationer med minst 60% rätt", 4, 60, 100, 0));
@@ -366,14 +366,14 @@ public class OwnQuestions : MonoBehaviour
         // Stored layout is "category$question$correct£alt1£alt2...$image", so piece 0 is the
         // category, 1 the question text, 2 the answer block and 3 the image name. A string with
         // fewer than four '$' pieces throws here.
-        string[] variablePartner = Question.Split('$');
-        string[] AlternativesString = variablePartner[2].Split('£');
+        string[] parts = Question.Split('$');
+        string[] AlternativesString = parts[2].Split('£');
         int correct = -1;
         int cat = -1;
         // The answer block starts with the correct index before the first '£'. If it does not
         // parse, TryParse leaves correct at 0, not -1.
         int.TryParse(AlternativesString[0], out correct);
-        int.TryParse(variablePartner[0], out cat);
+        int.TryParse(parts[0], out cat);
         List<string> Alternatives = new List<string> { string.Empty, string.Empty, string.Empty, string.Empty };
         Debug.Log("Alternatives: " + AlternativesString.Length);
         // Piece 0 of the answer block is the correct index, so alternatives start at 1 and go to
@@ -387,7 +387,7 @@ public class OwnQuestions : MonoBehaviour
             }
         }
         
-        PlayerDefinedQuestion Q = new PlayerDefinedQuestion(correct, cat, variablePartner[1], Alternatives[0], Alternatives[1], Alternatives[2], Alternatives[3], variablePartner[3]);
+        PlayerDefinedQuestion Q = new PlayerDefinedQuestion(correct, cat, parts[1], Alternatives[0], Alternatives[1], Alternatives[2], Alternatives[3], parts[3]);
         return Q;
     }
 
@@ -455,17 +455,17 @@ public class OwnQuestions : MonoBehaviour
     void UpdateQuestionArray(int ID, int Type)
     {
         string indexString = string.Empty;
-        List<PlayerDefinedQuestionID> Array = GetQuestionArray();
-        for (int i = 0; i < Array.Count; i++)
+        List<PlayerDefinedQuestionID> questionArray = GetQuestionArray();
+        for (int i = 0; i < questionArray.Count; i++)
         {
-            if (Array[i].ID == ID)
+            if (questionArray[i].ID == ID)
             {
                 // The entry keeps its position in the index and only its type is replaced.
                 indexString += string.Empty + ID + '$' + Type + '£';
                 Debug.Log("Found Question to uppdate");
             }
             else
-                indexString += string.Empty + Array[i].ID + '$' + Array[i].Type + '£';
+                indexString += string.Empty + questionArray[i].ID + '$' + questionArray[i].Type + '£';
         }
         if(indexString.Length > 0)
         {
@@ -478,17 +478,17 @@ public class OwnQuestions : MonoBehaviour
     void DeleteItemQuestionArray(int ID)
     {
         string indexString = string.Empty;
-        List<PlayerDefinedQuestionID> Array = GetQuestionArray();
-        for (int i = 0; i < Array.Count; i++)
+        List<PlayerDefinedQuestionID> questionArray = GetQuestionArray();
+        for (int i = 0; i < questionArray.Count; i++)
         {
-            if (Array[i].ID == ID)
+            if (questionArray[i].ID == ID)
             {
                 Debug.Log("removed item ID" + ID);
                 
             }
             else
             {
-                indexString += string.Empty + Array[i].ID + '$' + Array[i].Type + '£';
+                indexString += string.Empty + questionArray[i].ID + '$' + questionArray[i].Type + '£';
             }
         }
         if (indexString.Length > 0)
@@ -508,12 +508,12 @@ public class OwnQuestions : MonoBehaviour
             string[] indexStrings = index_string.Split('£');
             for (int i = 0; i < indexStrings.Length; i++)
             {
-                // Each entry splits into ID and type. An entry without '$' throws on partner[1].
-                string[] partner = indexStrings[i].Split('$');
+                // Each entry splits into ID and type. An entry without '$' throws on idAndType[1].
+                string[] idAndType = indexStrings[i].Split('$');
                 int ID = -1;
                 int Type = -1;
-                int.TryParse(partner[0], out ID);
-                int.TryParse(partner[1], out Type);
+                int.TryParse(idAndType[0], out ID);
+                int.TryParse(idAndType[1], out Type);
                 // Entries whose ID or type do not parse are skipped. TryParse then gives 0, which
                 // still passes this check.
                 if (ID > -1 && Type > -1)
