@@ -33,12 +33,12 @@ public class ListAllSighns : MonoBehaviour {
 
 	void Start () {
 
-		SpawnSihgn ();
+		SpawnSighns ();
 
 
 	}
 
-	void SpawnSihgn(){
+	void SpawnSighns(){
 
 		int Rows = Sighns.Length;
 
@@ -48,30 +48,30 @@ public class ListAllSighns : MonoBehaviour {
 
 		for (int i = 0; i < Rows; i++) {
 
-			GameObject gameObject = Instantiate<GameObject>(Sighn_Prefab);
-			float DeltaH = gameObject.GetComponent<RectTransform>().sizeDelta[1];
-			gameObject.transform.SetParent(canvas_Stats.transform,false);
+			GameObject row = Instantiate<GameObject>(Sighn_Prefab);
+			float DeltaH = row.GetComponent<RectTransform>().sizeDelta[1];
+			row.transform.SetParent(canvas_Stats.transform,false);
 
-			gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0,ImageHeight/10);
-			float DeltaH_a = gameObject.GetComponent<RectTransform>().sizeDelta[1];
+			row.GetComponent<RectTransform>().sizeDelta = new Vector2(0,ImageHeight/10);
+			float DeltaH_a = row.GetComponent<RectTransform>().sizeDelta[1];
 			// Centres the rows: the first sits half a row below the top of Rows rows. With 20 rows
 			// and a 1000 px screen, startH is 1000/10*10 - 50 = 950.
 			float startH = (ImageHeight/10 * (Rows/2f))-(ImageHeight*0.05f);
 
 			// Each row is one tenth of the screen height below the row before it.
-			gameObject.GetComponent<Transform> ().localPosition = new Vector3 (gameObject.GetComponent<Transform> ().localPosition.x, gameObject.GetComponent<Transform> ().localPosition.y+startH - (ImageHeight/10 * i), gameObject.GetComponent<Transform> ().localPosition.z);
+			row.GetComponent<Transform> ().localPosition = new Vector3 (row.GetComponent<Transform> ().localPosition.x, row.GetComponent<Transform> ().localPosition.y+startH - (ImageHeight/10 * i), row.GetComponent<Transform> ().localPosition.z);
 
-			for (int ii = 0; ii < gameObject.GetComponent<Transform> ().childCount; ii++) {
-				if (gameObject.GetComponent<Transform> ().GetChild (ii).name == "Sighn") {
-					gameObject.GetComponent<Transform> ().GetChild (ii).GetComponent<Image> ().sprite = Sighns[i];
-					} else if(gameObject.GetComponent<Transform>().GetChild(ii).name == "Desk"){
-					gameObject.GetComponent<Transform>().GetChild(ii).GetComponent<Text>().text = Sighns[i].name;
+			for (int ii = 0; ii < row.GetComponent<Transform> ().childCount; ii++) {
+				if (row.GetComponent<Transform> ().GetChild (ii).name == "Sighn") {
+					row.GetComponent<Transform> ().GetChild (ii).GetComponent<Image> ().sprite = Sighns[i];
+					} else if(row.GetComponent<Transform>().GetChild(ii).name == "Desk"){
+					row.GetComponent<Transform>().GetChild(ii).GetComponent<Text>().text = Sighns[i].name;
 
-					editText.Add( gameObject.GetComponent<Transform>().GetChild(ii).GetComponent<Text>());
+					editText.Add( row.GetComponent<Transform>().GetChild(ii).GetComponent<Text>());
 					// These category names are shown with a reddish background to highlight the
 					// main groups.
 					if (Sighns [i].name == "Anvisningsmärken" || Sighns [i].name == "Förbudsmärken" || Sighns [i].name == "Lokaliseringsmärken" || Sighns [i].name == "Påbudsmärken" || Sighns [i].name == "Tilläggstavlor" || Sighns [i].name == "Varningsmärken" || Sighns [i].name == "Vägmarkeringar" || Sighns [i].name == "Väjningspliktsmärken") {
-						gameObject.GetComponent<Image> ().color = new Color (0.95f,0.5f,0.5f);
+						row.GetComponent<Image> ().color = new Color (0.95f,0.5f,0.5f);
 					}
 					}
 

@@ -79,11 +79,11 @@ public class ListUserQuestions : MonoBehaviour {
 
 		// Two extra rows for the empty top and bottom padding; at least 16 rows are laid out.
 		int Rows = listOfQuestions.Count+2;
-		int MIN_NumberOfQuestions = 16;
+		int MIN_NumberOfRows = 16;
 
-		if (Rows < MIN_NumberOfQuestions) {
+		if (Rows < MIN_NumberOfRows) {
 
-			Rows = MIN_NumberOfQuestions;
+			Rows = MIN_NumberOfRows;
 
 		}
 
@@ -101,7 +101,7 @@ public class ListUserQuestions : MonoBehaviour {
 
 
 
-		List<List<PlayerDefinedQuestionID>> MixQ_IDList = new List<List<PlayerDefinedQuestionID>> (){ 
+		List<List<PlayerDefinedQuestionID>> QuestionsByType = new List<List<PlayerDefinedQuestionID>> (){ 
 
 			T1List
 
@@ -150,59 +150,59 @@ public class ListUserQuestions : MonoBehaviour {
 
 		List<Text> editText = new List<Text> ();
 
-		int i_co = 0;
+		int rowIndex = 0;
 
-		if (i_co == 0) {
+		if (rowIndex == 0) {
 
-			GameObject gameObject = Instantiate<GameObject> (EmptyIm);
-			gameObject.transform.SetParent (canvas_Stats.transform, false);
+			GameObject row = Instantiate<GameObject> (EmptyIm);
+			row.transform.SetParent (canvas_Stats.transform, false);
 			Debug.Log ("AddedTopEmptyIm");
-			gameObject.GetComponent<RectTransform> ().sizeDelta = new Vector2 (0, ImageHeight / 10);
+			row.GetComponent<RectTransform> ().sizeDelta = new Vector2 (0, ImageHeight / 10);
 			float startH = (ImageHeight / 10 * (Rows / 2f)) - (ImageHeight * 0.05f);
 
-			gameObject.GetComponent<Transform> ().localPosition = new Vector3 (gameObject.GetComponent<Transform> ().localPosition.x, gameObject.GetComponent<Transform> ().localPosition.y + startH - (ImageHeight/10 * i_co), gameObject.GetComponent<Transform> ().localPosition.z);
+			row.GetComponent<Transform> ().localPosition = new Vector3 (row.GetComponent<Transform> ().localPosition.x, row.GetComponent<Transform> ().localPosition.y + startH - (ImageHeight/10 * rowIndex), row.GetComponent<Transform> ().localPosition.z);
 
-			i_co++;
+			rowIndex++;
 		}
 
-		for (int i_main=0; i_main < MixQ_IDList.Count; i_main++) {
+		for (int i_main=0; i_main < QuestionsByType.Count; i_main++) {
 
-			for (int i = 0; i < MixQ_IDList[i_main].Count; i++) {
+			for (int i = 0; i < QuestionsByType[i_main].Count; i++) {
 
-				GameObject gameObject = Instantiate<GameObject> (Question_Prefab);
-				gameObject.transform.SetParent (canvas_Stats.transform, false);
+				GameObject row = Instantiate<GameObject> (Question_Prefab);
+				row.transform.SetParent (canvas_Stats.transform, false);
 				Debug.Log ("AddedObject");
-				gameObject.GetComponent<RectTransform> ().sizeDelta = new Vector2 (0, ImageHeight / 10);
+				row.GetComponent<RectTransform> ().sizeDelta = new Vector2 (0, ImageHeight / 10);
 				float startH = (ImageHeight / 10 * (Rows / 2f)) - (ImageHeight * 0.05f);
 
-				gameObject.GetComponent<Transform> ().localPosition = new Vector3 (gameObject.GetComponent<Transform> ().localPosition.x, gameObject.GetComponent<Transform> ().localPosition.y + startH - (ImageHeight/10 * i_co), gameObject.GetComponent<Transform> ().localPosition.z);
+				row.GetComponent<Transform> ().localPosition = new Vector3 (row.GetComponent<Transform> ().localPosition.x, row.GetComponent<Transform> ().localPosition.y + startH - (ImageHeight/10 * rowIndex), row.GetComponent<Transform> ().localPosition.z);
 
 				// Copied into a local so each button delegate keeps its own ID and not the loop
 				// variable.
-				int Id_TT = MixQ_IDList[i_main][i].ID;
+				int questionID = QuestionsByType[i_main][i].ID;
 
-				for (int ii = 0; ii < gameObject.GetComponent<Transform> ().childCount; ii++) {
-					if (gameObject.GetComponent<Transform> ().GetChild (ii).name == "QCategory") {
-						gameObject.GetComponent<Transform> ().GetChild (ii).GetComponent<Text> ().text = IDTranslator(MixQ_IDList[i_main][i].Type);
-					} else if (gameObject.GetComponent<Transform> ().GetChild (ii).name == "Desk") {
+				for (int ii = 0; ii < row.GetComponent<Transform> ().childCount; ii++) {
+					if (row.GetComponent<Transform> ().GetChild (ii).name == "QCategory") {
+						row.GetComponent<Transform> ().GetChild (ii).GetComponent<Text> ().text = IDTranslator(QuestionsByType[i_main][i].Type);
+					} else if (row.GetComponent<Transform> ().GetChild (ii).name == "Desk") {
 
-						string Q_Q_name = "Question" + MixQ_IDList [i_main] [i].ID;
+						string key = "Question" + QuestionsByType [i_main] [i].ID;
 
-						string Q_Co = PlayerPrefs.GetString (Q_Q_name, string.Empty);
+						string storedQuestion = PlayerPrefs.GetString (key, string.Empty);
 
 						// The stored question is '$'-separated and its second field is the text
 						// shown here; a missing key or a value without '$' throws here.
-						gameObject.GetComponent<Transform> ().GetChild (ii).GetComponent<Text> ().text =  Q_Co.Split('$')[1];
+						row.GetComponent<Transform> ().GetChild (ii).GetComponent<Text> ().text =  storedQuestion.Split('$')[1];
 
-						editText.Add (gameObject.GetComponent<Transform> ().GetChild (ii).GetComponent<Text> ());
-					} else if (gameObject.GetComponent<Transform> ().GetChild (ii).name == "Edit") {
-						gameObject.GetComponent<Transform> ().GetChild (ii).GetComponent<Button> ().onClick.AddListener(delegate { EditQuestion (Id_TT); });
-					} else if (gameObject.GetComponent<Transform> ().GetChild (ii).name == "Remove") {
-						gameObject.GetComponent<Transform> ().GetChild (ii).GetComponent<Button> ().onClick.AddListener(delegate { DeleteQuestion (Id_TT); });
+						editText.Add (row.GetComponent<Transform> ().GetChild (ii).GetComponent<Text> ());
+					} else if (row.GetComponent<Transform> ().GetChild (ii).name == "Edit") {
+						row.GetComponent<Transform> ().GetChild (ii).GetComponent<Button> ().onClick.AddListener(delegate { EditQuestion (questionID); });
+					} else if (row.GetComponent<Transform> ().GetChild (ii).name == "Remove") {
+						row.GetComponent<Transform> ().GetChild (ii).GetComponent<Button> ().onClick.AddListener(delegate { DeleteQuestion (questionID); });
 					}
 
 				}
-				i_co++;
+				rowIndex++;
 
 
 			}
@@ -211,15 +211,15 @@ public class ListUserQuestions : MonoBehaviour {
 
 		// Runs at least once even when enough rows already exist, so there is always a bottom
 		// empty row; otherwise it pads up to 16 rows.
-		for (bool loop1_3 = false; i_co < MIN_NumberOfQuestions || !loop1_3; i_co++,loop1_3=true) {
+		for (bool bottomRowAdded = false; rowIndex < MIN_NumberOfRows || !bottomRowAdded; rowIndex++,bottomRowAdded=true) {
 
-			GameObject gameObject = Instantiate<GameObject> (EmptyIm);
-			gameObject.transform.SetParent (canvas_Stats.transform, false);
+			GameObject row = Instantiate<GameObject> (EmptyIm);
+			row.transform.SetParent (canvas_Stats.transform, false);
 			Debug.Log ("AddedEmptyIm");
-			gameObject.GetComponent<RectTransform> ().sizeDelta = new Vector2 (0, ImageHeight / 10);
+			row.GetComponent<RectTransform> ().sizeDelta = new Vector2 (0, ImageHeight / 10);
 			float startH = (ImageHeight / 10 * (Rows / 2f)) - (ImageHeight * 0.05f);
 
-			gameObject.GetComponent<Transform> ().localPosition = new Vector3 (gameObject.GetComponent<Transform> ().localPosition.x, gameObject.GetComponent<Transform> ().localPosition.y + startH - (ImageHeight/10 * i_co), gameObject.GetComponent<Transform> ().localPosition.z);
+			row.GetComponent<Transform> ().localPosition = new Vector3 (row.GetComponent<Transform> ().localPosition.x, row.GetComponent<Transform> ().localPosition.y + startH - (ImageHeight/10 * rowIndex), row.GetComponent<Transform> ().localPosition.z);
 
 		}
 
@@ -240,9 +240,9 @@ public class ListUserQuestions : MonoBehaviour {
 
 		Debug.Log ("Delete!"+i);
 
-		string Q_Q_name = "Question" + i;
+		string key = "Question" + i;
 
-		PlayerPrefs.DeleteKey (Q_Q_name);
+		PlayerPrefs.DeleteKey (key);
 
 		DeleteItemQuestionArray (i);
 
@@ -305,23 +305,23 @@ public class ListUserQuestions : MonoBehaviour {
 
 		if (QuestionIndex.Length > 0) {
 
-			string[] split_0 = QuestionIndex.Split ('£');
+			string[] entries = QuestionIndex.Split ('£');
 
-			for (int i = 0; i < split_0.Length; i++) {
+			for (int i = 0; i < entries.Length; i++) {
 
-				string[] QID_Split = split_0 [i].Split ('$');
+				string[] idAndType = entries [i].Split ('$');
 
-				int x = -1;
+				int ID = -1;
 				// A failed parse sets the value to 0, not -1, so an unreadable ID or type is read
 				// as 0.
-				int.TryParse (QID_Split [0], out x);
-				int y = -1;
+				int.TryParse (idAndType [0], out ID);
+				int Type = -1;
 				// An entry without '$' throws here because index 1 does not exist.
-				int.TryParse (QID_Split [1], out y);
+				int.TryParse (idAndType [1], out Type);
 
-				if (x > -1 && y > -1) {
+				if (ID > -1 && Type > -1) {
 
-					listQ.Add (new PlayerDefinedQuestionID (x, y));
+					listQ.Add (new PlayerDefinedQuestionID (ID, Type));
 
 				}
 
@@ -347,7 +347,7 @@ public class ListUserQuestions : MonoBehaviour {
 	public IEnumerator TextSizeChek(List<Text> editText){
 		yield return new WaitForSeconds(0.01f);
 
-		List<Text> editText_N = new List<Text> ();
+		List<Text> resizedTexts = new List<Text> ();
 		int sizeTS = 0;
 		int MinSize = 10000;
 		int MIN_MinSize = 12;
@@ -359,12 +359,12 @@ public class ListUserQuestions : MonoBehaviour {
 				MinSize = sizeTS;
 			}
 			if(sizeTS >=MIN_MinSize ){
-				editText_N.Add(editText [i]);
+				resizedTexts.Add(editText [i]);
 			}
 		}
-		for (int i = 0; i < editText_N.Count; i++) {
-			editText_N [i].fontSize = MinSize;
-			editText_N [i].resizeTextMaxSize = MinSize;
+		for (int i = 0; i < resizedTexts.Count; i++) {
+			resizedTexts [i].fontSize = MinSize;
+			resizedTexts [i].resizeTextMaxSize = MinSize;
 		}
 	}
 
