@@ -49,13 +49,13 @@ public class Bg_Movie : MonoBehaviour {
 			// Update.
 			if (uppdate == 0) {
 				uppdate = updateInter;
-				Image B_Re_ang_photo = BGplay.GetComponent<Image> ();
-				B_Re_ang_photo.sprite = GetSprite (CurrentNum);
+				Image background = BGplay.GetComponent<Image> ();
+				background.sprite = GetSprite (CurrentNum);
 				// Each frame's sprite is made for it alone, so the one it replaces is destroyed.
 				if (ShownSprite != null) {
 					Destroy (ShownSprite);
 				}
-				ShownSprite = B_Re_ang_photo.sprite;
+				ShownSprite = background.sprite;
 				if (CurrentNum < imgEnd) {
 					CurrentNum = CurrentNum + 5;
 				} else {
@@ -75,8 +75,8 @@ public class Bg_Movie : MonoBehaviour {
 		}
 	}
 
-	Sprite GetSprite(int SPriteNum){
-		Texture2D texture = Resources.Load("Experimental/"+ SPriteNum) as Texture2D;
+	Sprite GetSprite(int frameNumber){
+		Texture2D texture = Resources.Load("Experimental/"+ frameNumber) as Texture2D;
 		// Pivot is the bottom-left corner and 1 pixel per unit.
 		Sprite output = Sprite.Create(texture,new Rect(0,0,texture.width,texture.height),new Vector2(0,0),1);
 		Resources.UnloadAsset (texture);

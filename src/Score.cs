@@ -17,10 +17,10 @@ public class Score : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
 	{
-		int Score=0;
+		int Points=0;
 		try
 		{
-			Score = PlayerPrefs.GetInt ("score");
+			Points = PlayerPrefs.GetInt ("score");
 			QuestionType = PlayerPrefs.GetInt ("Type");
 		}
 		catch
@@ -35,7 +35,7 @@ public class Score : MonoBehaviour {
 			}
 		}else{
 			txt.GetComponent<Transform> ().SetAsLastSibling ();
-			txt.text = "Fråga: " + (PlayerPrefs.GetInt ("QuestionNumber")) + "/" + (PlayerPrefs.GetInt ("endofSet")) + " Poäng: " + Score + "  Kategori: "+StaticFunctions.GetCategory();
+			txt.text = "Fråga: " + (PlayerPrefs.GetInt ("QuestionNumber")) + "/" + (PlayerPrefs.GetInt ("endofSet")) + " Poäng: " + Points + "  Kategori: "+StaticFunctions.GetCategory();
 		}
 	}
 	// Update is called once per frame

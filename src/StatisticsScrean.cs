@@ -19,33 +19,33 @@ public class StatisticsScrean : MonoBehaviour {
 	/// Gets the stats info.
 	/// </summary>
 	/// <returns>The stats info.</returns>
-	/// <param name="StatsUInfo">Stats U info.</param>
-	Dictionary<int,string> GetStatsInfo(string StatsUInfo){
+	/// <param name="record">One saved exam record.</param>
+	Dictionary<int,string> GetStatsInfo(string record){
 		// The record must split on '|' into at least 18 fields: 0 to 15 are "number:points"
 		// category pairs, 16 is shown as the date and 17 as the score; a shorter record throws
 		// here.
-		string[] fields = StatsUInfo.Split ('|');
-		string hit_mare_report = fields [16];
-		string fail_click_mare_statistics = fields [17];
-		List<string> big_list_of_list = new List<string> ();
-		for (int assyn  = 0; assyn <= 15; assyn++) {
-			big_list_of_list.Add (fields [assyn]);
+		string[] fields = record.Split ('|');
+		string date = fields [16];
+		string score = fields [17];
+		List<string> categoryErrors = new List<string> ();
+		for (int category  = 0; category <= 15; category++) {
+			categoryErrors.Add (fields [category]);
 		}
-		int win_count = 3; //how big list of stats you want to see.
+		int shownCount = 3; //how big list of stats you want to see.
 		// Keys 1 to 3 receive the three categories with the most mistakes, 4 and 5 carry the date
 		// and score through unchanged.
-		Dictionary<int ,string> Result = new Dictionary<int, string> () { { 1, null}, {2,null},{3,null},{4,hit_mare_report},{5,fail_click_mare_statistics}};
+		Dictionary<int ,string> Result = new Dictionary<int, string> () { { 1, null}, {2,null},{3,null},{4,date},{5,score}};
 		// Each pass picks the highest remaining points and removes that entry, so the three picks
 		// are distinct, in descending order.
-		for(int ii = 1; ii <= win_count; ii++){
+		for(int ii = 1; ii <= shownCount; ii++){
 			int best_number = -1;
 			int best_point = -1;
 			int remove_pointer = -1;
-			for (int iii = 0; iii < big_list_of_list.Count; iii++) {
-				string[] listOflist = big_list_of_list [iii].Split (':');
+			for (int iii = 0; iii < categoryErrors.Count; iii++) {
+				string[] pair = categoryErrors [iii].Split (':');
 				int point = 0;
 				int number = 0;
-				if(int.TryParse(listOflist[0],out number) && int.TryParse(listOflist[1],out point)){
+				if(int.TryParse(pair[0],out number) && int.TryParse(pair[1],out point)){
 					// Strict greater-than keeps the earliest entry on ties, e.g. "2:5" and "7:5"
 					// yields category 2 first.
 					if (point > best_point) {
@@ -60,7 +60,7 @@ public class StatisticsScrean : MonoBehaviour {
 			Result[ii] = StaticFunctions.GetCategory (true, best_number) +":"+ best_point+":"+best_number;
 			// If no entry parsed, remove_pointer stays -1 and RemoveAt throws, so every pass needs
 			// at least one valid pair left.
-			big_list_of_list.RemoveAt (remove_pointer);
+			categoryErrors.RemoveAt (remove_pointer);
 		}
 		return Result;
 	}
@@ -84,12 +84,12 @@ public class StatisticsScrean : MonoBehaviour {
 		Stats_local.GetComponent<Transform> ().localPosition = new Vector3(Stats_local.GetComponent<Transform>().localPosition.x,Stats_local.GetComponent<Transform>().localPosition.y + hight*possition - GetMod(2, totalNumberOfStats)*(hight/2) - Size/10 ,Stats_local.GetComponent<Transform>().localPosition.z);
 		Dictionary<int,string> hightestCategories = GetStatsInfo (StatsString);
 		int emptycount = 0;
-		Text pratice_diloge_text = null;
+		Text practiceText = null;
 		for (int i = 0; i < Stats_local.GetComponent<Transform> ().childCount; i++) {
 			if (Stats_local.GetComponent<Transform> ().GetChild (i).name == "Date") {
 				Stats_local.GetComponent<Transform> ().GetChild (i).GetComponent<Text> ().text = "Date: " + hightestCategories[4];
 			} else if (Stats_local.GetComponent<Transform> ().GetChild (i).name == "practice") {
-				pratice_diloge_text = Stats_local.GetComponent<Transform> ().GetChild (i).GetComponent<Text> ();
+				practiceText = Stats_local.GetComponent<Transform> ().GetChild (i).GetComponent<Text> ();
 			} else if (Stats_local.GetComponent<Transform> ().GetChild (i).name == "Score") {
 				Stats_local.GetComponent<Transform> ().GetChild (i).GetComponent<Text> ().text = "Score: " + hightestCategories[5];
 			} else if (Stats_local.GetComponent<Transform> ().GetChild (i).name == "b1") {
@@ -144,8 +144,8 @@ public class StatisticsScrean : MonoBehaviour {
 		if (emptycount >= 3) {
 			try{
 				// The catch covers a panel without a "practice" child, where the label stays null.
-				pratice_diloge_text.text = "full pott!";
-				pratice_diloge_text.color = new Color (0, 0.7f, 0.1f);
+				practiceText.text = "full pott!";
+				practiceText.color = new Color (0, 0.7f, 0.1f);
 			}catch{
 			}
 		}
@@ -168,26 +168,26 @@ public class StatisticsScrean : MonoBehaviour {
 	/// </summary>
 	void LoadeStatistics(){
 		
-		string[] statics = null;
-		//Load Statistics from PrepekdPrefs
-		statics = StaticFunctions.GetStatistics ();
+		string[] records = null;
+		//Load Statistics from PlayerPrefs
+		records = StaticFunctions.GetStatistics ();
 		//Enlargen Board
-		if(statics != null){ 
+		if(records != null){ 
 
 			Debug.Log ("Delta: " + Canvas_image.GetComponent<RectTransform> ().sizeDelta);
 			// Two screen heights is the base board height; each round beyond two adds another half
 			// screen, e.g. 5 rounds gives -2.0 - 1.5 screen heights.
 			Canvas_image.GetComponent<RectTransform> ().sizeDelta = new Vector2 (0, Screen.height * -2);
 			Debug.Log ("Delta: " + Canvas_image.GetComponent<RectTransform> ().sizeDelta);
-			Canvas_image.GetComponent<RectTransform> ().sizeDelta = new Vector2 (0, Canvas_image.GetComponent<RectTransform> ().sizeDelta.y - (Screen.height/2)*GetMod (2, statics.Length));
+			Canvas_image.GetComponent<RectTransform> ().sizeDelta = new Vector2 (0, Canvas_image.GetComponent<RectTransform> ().sizeDelta.y - (Screen.height/2)*GetMod (2, records.Length));
 			Debug.Log ("Delta: " + Canvas_image.GetComponent<RectTransform> ().sizeDelta);
 		}
 		//Spawn Statistics onto Board
-		if (statics != null) {
-			for (int i = 0; i < statics.Length; i++) {
+		if (records != null) {
+			for (int i = 0; i < records.Length; i++) {
 				// Passes the total count so every panel applies the same offset that the board was
 				// enlarged by.
-				SpawStats (statics [i], statics.Length, i);
+				SpawStats (records [i], records.Length, i);
 			}
 		}
 

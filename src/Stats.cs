@@ -14,11 +14,11 @@ public class Stats : MonoBehaviour {
 	void Start () {
 		UpdateScores ();
 		MissionFile Mission_status = MissionChek ();
-		float Erpectedscore = PlayerPrefs.GetInt ("endofSet");
+		float ExpectedScore = PlayerPrefs.GetInt ("endofSet");
 		float Score = PlayerPrefs.GetInt ("score");
 		// A zero endofSet gives an infinite or NaN percentage, which fails the mission check.
-		float Procent = Score / Erpectedscore * 100;
-		Debug.Log ("Pros: " + Score / Erpectedscore + " " + Score + " " + Erpectedscore + " " + Procent.ToString ("#.##"));
+		float Procent = Score / ExpectedScore * 100;
+		Debug.Log ("Pros: " + Score / ExpectedScore + " " + Score + " " + ExpectedScore + " " + Procent.ToString ("#.##"));
 		if (Mission_status != null) {
 			if (Procent >= Mission_status.RequiermentProcentage) {
 				MissionStatus.text = "Uppdrag avklarat!";
@@ -43,7 +43,7 @@ public class Stats : MonoBehaviour {
 		string RealCategory = StaticFunctions.GetCategory (true, -1); //Get Category
 
 		// The "0.##" format drops trailing zeros.
-		string FinalScore = "Antal rätt: "+ Score +"/"+ Erpectedscore+" (" + Procent.ToString ("0.##") + "%)";
+		string FinalScore = "Antal rätt: "+ Score +"/"+ ExpectedScore+" (" + Procent.ToString ("0.##") + "%)";
 		FScore.text = FinalScore;
 		FCategory.text = RealCategory;
 	

@@ -10,7 +10,7 @@ using OldMoatGames;
 public class TestGifPlayer : MonoBehaviour {
 	AnimatedGifPlayer AnimatedGifPlayer;
 	List<string> EventL = new List<string>(){"p1_Giffed.gif","p2_Giffed.gif"};
-	int Time = 20;
+	int Frame = 20;
 	/// <summary>
 	/// Zero makes each clip last 1200 frames, any other value 900.
 	/// </summary>
@@ -42,7 +42,7 @@ public class TestGifPlayer : MonoBehaviour {
 			Time_loop_end = 900;
 		}
 		// The clip is loaded, so restart the count; frames 6 to 10 fade it in.
-		Time = 0;
+		Frame = 0;
 		AnimatedGifPlayer.AutoPlay = true;
 	}
 
@@ -51,48 +51,48 @@ public class TestGifPlayer : MonoBehaviour {
 		if (FrameDebug > 100) {
 			try{
 				int ABG_local = PlayerPrefs.GetInt ("ABG");
-				bool state_open = false;
+				bool state_changed = false;
 				if (ABG_old != ABG_local) {
 					ABG_old = ABG_local;
-					state_open = true;
+					state_changed = true;
 				}
 				if (ABG_local == 1) { //If Active then
-					Time++;
-					if (state_open) {
+					Frame++;
+					if (state_changed) {
 						// Turning the background on jumps to 100 frames before the end, so a new
 						// clip loads quickly instead of waiting a whole cycle.
-						Time = (Time_loop_end - 100);
+						Frame = (Time_loop_end - 100);
 					}
-					if (Time == EnableFrameAColor-4) {
+					if (Frame == EnableFrameAColor-4) {
 						GetComponent<RawImage> ().color = new Color (GetComponent<RawImage> ().color.r, GetComponent<RawImage> ().color.g, GetComponent<RawImage> ().color.b, 0.2f);
 					}
-					if (Time == EnableFrameAColor-3) {
+					if (Frame == EnableFrameAColor-3) {
 						GetComponent<RawImage> ().color = new Color (GetComponent<RawImage> ().color.r, GetComponent<RawImage> ().color.g, GetComponent<RawImage> ().color.b, 0.4f);
 					}
-					if (Time == EnableFrameAColor-2) {
+					if (Frame == EnableFrameAColor-2) {
 						GetComponent<RawImage> ().color = new Color (GetComponent<RawImage> ().color.r, GetComponent<RawImage> ().color.g, GetComponent<RawImage> ().color.b, 0.6f);
 					}
-					if (Time == EnableFrameAColor-1) {
+					if (Frame == EnableFrameAColor-1) {
 						GetComponent<RawImage> ().color = new Color (GetComponent<RawImage> ().color.r, GetComponent<RawImage> ().color.g, GetComponent<RawImage> ().color.b, 0.8f);
 					}
-					if (Time == EnableFrameAColor) {
+					if (Frame == EnableFrameAColor) {
 						GetComponent<RawImage> ().color = new Color (GetComponent<RawImage> ().color.r, GetComponent<RawImage> ().color.g, GetComponent<RawImage> ().color.b, 1.0f);
 					}
-					if (Time == (Time_loop_end-4)) {
+					if (Frame == (Time_loop_end-4)) {
 						GetComponent<RawImage> ().color = new Color (GetComponent<RawImage> ().color.r, GetComponent<RawImage> ().color.g, GetComponent<RawImage> ().color.b, 0.8f);
 					}
-					if (Time == (Time_loop_end-3)) {
+					if (Frame == (Time_loop_end-3)) {
 						GetComponent<RawImage> ().color = new Color (GetComponent<RawImage> ().color.r, GetComponent<RawImage> ().color.g, GetComponent<RawImage> ().color.b, 0.6f);
 					}
-					if (Time == (Time_loop_end-2)) {
+					if (Frame == (Time_loop_end-2)) {
 						GetComponent<RawImage> ().color = new Color (GetComponent<RawImage> ().color.r, GetComponent<RawImage> ().color.g, GetComponent<RawImage> ().color.b, 0.4f);
 					}
-					if (Time == (Time_loop_end-1)) {
+					if (Frame == (Time_loop_end-1)) {
 						GetComponent<RawImage> ().color = new Color (GetComponent<RawImage> ().color.r, GetComponent<RawImage> ().color.g, GetComponent<RawImage> ().color.b, 0.2f);
 					}
 					// At the end the image goes transparent and a new random clip is set; OnReady
 					// restarts the count once it has loaded.
-					if (Time == Time_loop_end) {
+					if (Frame == Time_loop_end) {
 						int ranIndex = Random.Range (0, EventL.Count);
 						AnimatedGifPlayer.FileName = EventL [ranIndex];
 						GetComponent<RawImage> ().color = new Color (GetComponent<RawImage> ().color.r, GetComponent<RawImage> ().color.g, GetComponent<RawImage> ().color.b, 0);
@@ -102,13 +102,13 @@ public class TestGifPlayer : MonoBehaviour {
 						AnimatedGifPlayer.OnReady += GifRedy;
 						Debug.Log ("TimeScale : " + AnimatedGifPlayer.TimeScale + AnimatedGifPlayer.FileName);
 					}
-					if (Time == (Time_loop_end + 1)) {
+					if (Frame == (Time_loop_end + 1)) {
 						// Initialised one frame after the filename change, so the player loads the
 						// new clip.
 						AnimatedGifPlayer.Init ();
 
 					}
-				} else if (state_open) {
+				} else if (state_changed) {
 					AnimatedGifPlayer.AutoPlay = false;
 					AnimatedGifPlayer.Pause ();
 				}
