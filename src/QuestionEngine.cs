@@ -275,16 +275,16 @@ public class QuestionEngine : MonoBehaviour
                 // The number of alternatives follows the filled slots: alt_4 gives four, otherwise
                 // alt_3 gives three, otherwise two. A gap such as an empty alt_3 with a filled
                 // alt_4 still yields four, one of them empty.
-                string[] Temp = new string[] { PDQ.alt_1, PDQ.alt_2 };
+                string[] ownAlternatives = new string[] { PDQ.alt_1, PDQ.alt_2 };
                 if (PDQ.alt_4.Length > 0)
                 {
-                    Temp = new string[] { PDQ.alt_1, PDQ.alt_2, PDQ.alt_3 , PDQ.alt_4 };
+                    ownAlternatives = new string[] { PDQ.alt_1, PDQ.alt_2, PDQ.alt_3 , PDQ.alt_4 };
                 }
                 else if(PDQ.alt_3.Length > 0)
                 {
-                    Temp = new string[] { PDQ.alt_1, PDQ.alt_2, PDQ.alt_3}; 
+                    ownAlternatives = new string[] { PDQ.alt_1, PDQ.alt_2, PDQ.alt_3}; 
                 }
-                UTQAlternatives = Temp;
+                UTQAlternatives = ownAlternatives;
                 UTQAnswere = PDQ.Correct;
                 UTQQuestion = PDQ.Question;
                 UTQQuestionImage = null;
@@ -302,10 +302,10 @@ public class QuestionEngine : MonoBehaviour
     }
     private int GetNextQuestionID()
     {
-        bool Unused = true;
+        bool Searching = true;
         int Returner = 0;
         
-        while(Unused)
+        while(Searching)
         {
             // A new System.Random is built on every pass. On Mono it is seeded from the clock, so
             // passes close together can repeat a value, which only costs more loops. The loop
@@ -319,7 +319,7 @@ public class QuestionEngine : MonoBehaviour
                 UsedDictionary.TryGetValue(Returner, out used);
                 if (!used)
                 {
-                    Unused = false;
+                    Searching = false;
                 }
             }
         }
@@ -1443,16 +1443,16 @@ public class QuestionEngine : MonoBehaviour
     }
     private void ToMenuFromFinalTest()
     {
-        int a = 0;
+        int oldScore = 0;
         try
         {
-            a = PlayerPrefs.GetInt("FinalTestScore");
+            oldScore = PlayerPrefs.GetInt("FinalTestScore");
         }
         catch { }
         
-        if (a < StaticFunctions.totalPoints)
+        if (oldScore < StaticFunctions.totalPoints)
         {
-            Debug.Log("New highscore! " + StaticFunctions.totalPoints + " Points, Ols Score: " + a);
+            Debug.Log("New highscore! " + StaticFunctions.totalPoints + " Points, Ols Score: " + oldScore);
             try
             {
                 PlayerPrefs.SetInt("FinalTestScore", StaticFunctions.totalPoints);

@@ -70,9 +70,9 @@ public class SponsorsList : MonoBehaviour {
 
 			// Copied into a local so each click handler keeps its own sponsor rather than the loop
 			// variable.
-			Dictionary<string, string> URLTemp=StaticFunctions.Sponsors[i];
+			Dictionary<string, string> sponsor=StaticFunctions.Sponsors[i];
 			newSponsor.GetComponent<Transform>().GetComponent<Button> ().onClick.AddListener(() => {
-				OpenPage(URLTemp["URL"]);
+				OpenPage(sponsor["URL"]);
 			});
 
 			for (int j = 0; j < newSponsor.GetComponent<Transform>().childCount; j++)
@@ -87,7 +87,7 @@ public class SponsorsList : MonoBehaviour {
 					int n;
 					// A non-numeric ImgID leaves the prefab's logo; a number outside Loggos
 					// throws.
-					if (int.TryParse(URLTemp["ImgID"], out n)) {
+					if (int.TryParse(sponsor["ImgID"], out n)) {
 						newSponsor.GetComponent<Transform>().GetChild (j).GetComponent<Image> ().sprite = Loggos[n];
 					}
 

@@ -89,10 +89,10 @@ public static class StaticFunctions{
 
 
 
-	public static void PlaySound(AudioClip soundID, float Volum=1)
+	public static void PlaySound(AudioClip clip, float Volum=1)
 	{
 		if (!MuteSound) {
-			GetAudio ().clip = soundID;
+			GetAudio ().clip = clip;
 			GetAudio ().volume = Volum;
 			GetAudio ().Play ();
 		}
