@@ -1213,21 +1213,15 @@ public class MainMenu_Reworked : MonoBehaviour
             List<Button> Buttons = ButtonGroups[ButtonGroup];
 
             // The main menu can gain one extra element: a rating button, a full-version offer
-            // panel, or a buy button, in that order of priority. The buttons are picked again
-            // each time the menu comes in, and going away fades out those that came in.
-            if (ButtonGroup == "MainMenu")
+            // panel, or a buy button, in that order of priority. The checks run each time the
+            // menu comes in, and going away fades out those that came in.
+            if (ButtonGroup == "MainMenu" && !Away)
             {
-                if (!Away)
-                {
-                    Buttons.Remove(Rate_App);
-                    Buttons.Remove(Buy_Full_MainMenu);
-                }
+                Buttons.Remove(Rate_App);
+                Buttons.Remove(Buy_Full_MainMenu);
                 if (RatingsChek())
                 {
-                    if (!Away)
-                    {
-                        Buttons.Add(Rate_App);
-                    }
+                    Buttons.Add(Rate_App);
                 }
                 else if (!StaticFunctions.FullVersion)
                 {
@@ -1246,10 +1240,7 @@ public class MainMenu_Reworked : MonoBehaviour
                     }
                     else if (BuyChek())
                     {
-                        if (!Away)
-                        {
-                            Buttons.Add(Buy_Full_MainMenu);
-                        }
+                        Buttons.Add(Buy_Full_MainMenu);
                     }
                 }
             }
